@@ -82,6 +82,7 @@ namespace AloneXmas
                 DriftDelta = PixGame.PixelScale * 2
             });
 
+            UIElements.Add(new GameTouchArea() { HorizontalAlignment = EHorizontalAlignment.Stretch, VerticalAlignment = EVerticalAlignment.Stretch });
             this.introSequence = new IntroSequence();
             this.endingSequence = new EndingSequence();
         }

@@ -1,0 +1,7 @@
+namespace PixelEngine
+{
+    public static class AboutDialog
+    {
+        public static string GameNameAndVersion { get; set; }
+    }
+}

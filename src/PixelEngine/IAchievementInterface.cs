@@ -1,0 +1,7 @@
+namespace PixelEngine
+{
+    public interface IAchievementInterface
+    {
+        void AwardAchievement(string id);
+    }
+}
