@@ -128,12 +128,13 @@ namespace AdventureLib
             PixelParticleSystem.Draw();
             PixGame game = PixGame.Instance;
             PixGraphicsContext ui = game.UIGraphicsContext;
-            ui.DrawRectangle(new Rectangle(0, game.ScreenHeight - (int)BottomLetterbox, game.ScreenWidth, (int)BottomLetterbox),
-                PixColor.Black, 0.03f);
+            int letterbox = (int)BottomLetterbox;
+            ui.DrawRectangle(new Rectangle(0, game.ScreenHeight - letterbox, game.ScreenWidth, letterbox), PixColor.Black, 0.03f);
             if (Player != null && Scene.Contains(Player) && CameraFocusEntity == Player && game.DefaultFont != null)
             {
-                ui.DrawText(game.DefaultFont, Player.GetActionText(), 4 * PixGame.PixelScale,
-                    game.ScreenHeight - BottomLetterbox + 3 * PixGame.PixelScale, 0.02f, PixColor.White, PixGame.PixelScale * 3 / 8f);
+                int ps = PixGame.PixelScale;
+                ui.DrawText(game.DefaultFont, Player.GetActionText(), 4 * ps, game.ScreenHeight - letterbox + 3 * ps, 0.02f,
+                    PixColor.White, ps * 3 / 8f);
             }
         }
 

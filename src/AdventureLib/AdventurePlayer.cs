@@ -92,9 +92,8 @@ namespace AdventureLib
                 bool interact = input.WasPressed("Interact");
                 if (interact || input.WasPressed("Drop"))
                 {
-                    string text;
                     Action primaryAction, secondaryAction;
-                    GetActions(out text, out primaryAction, out text, out secondaryAction);
+                    GetActions(out _, out primaryAction, out _, out secondaryAction);
                     Action act = interact ? primaryAction : secondaryAction;
                     if (act != null)
                     {
@@ -123,10 +122,9 @@ namespace AdventureLib
         }
 
         /// <summary>
-        /// The Interact action goes to the first target (by priority) with an action, else to the first
-        /// one to look at. The Drop
-        /// action is the held item's, else taking an item that has an action of its own (a ladder),
-        /// else the default item action.
+        /// The Interact action goes to the first target (by priority) with an action, else to the
+        /// first one to look at. The Drop action is the held item's, else taking an item that has an
+        /// action of its own (a ladder), else the default item action.
         /// </summary>
         private void GetActions(out string primary, out Action primaryAction, out string secondary, out Action secondaryAction)
         {

@@ -23,7 +23,8 @@ namespace AdventureLib
             if (force && Room != null)
             {
                 // A forced add replaces what was shown here before (dough turning into cookies).
-                foreach (InventoryItem old in Room.Objects.OfType<InventoryItem>().Where(o => o.Container == this && o != item).ToList())
+                foreach (InventoryItem old in Room.Objects.OfType<InventoryItem>().Where(o => o.Container == this && o != item)
+                    .ToList())
                 {
                     old.Container = null;
                     Room.RemoveObject(old);
@@ -64,7 +65,7 @@ namespace AdventureLib
             {
                 return false;
             }
-            // AddItem may swap what the player holds (the oven turns the bowl into dough); either way it is in.
+            // AddItem may swap the held item (the oven turns the bowl into dough); either way it is in.
             AdventureGameState.Instance.Player.Item = null;
             return true;
         }

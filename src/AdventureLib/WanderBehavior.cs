@@ -28,7 +28,8 @@ namespace AdventureLib
             if (!sent)
             {
                 Room room = actor.Room;
-                actor.GoToX(room.StartMoveX + actor.Width + PixGame.Random.Next() * (room.EndMoveX - room.StartMoveX - 2 * actor.Width));
+                float range = room.EndMoveX - room.StartMoveX - 2 * actor.Width;
+                actor.GoToX(room.StartMoveX + actor.Width + PixGame.Random.Next() * range);
                 pauseSeconds = 1f + PixGame.Random.Next() * 2f;
                 sent = true;
                 return;
