@@ -1,0 +1,114 @@
+using System.Linq;
+using AdventureLib;
+using Microsoft.Xna.Framework.Input;
+using PixelEngine;
+
+namespace AloneXmas.Tests
+{
+    /// <summary>
+    /// Drives the real game headless: keys go through the input manager, time through Update.
+    /// </summary>
+    internal sealed class GameDriver
+    {
+        public const float Frame = 1 / 30f;
+
+        public AloneXmasGame Game { get; private set; }
+        public InGame State { get { return InGame.Instance; } }
+        public AlonePlayer Player { get { return InGame.Instance.Player; } }
+        public PixScene Scene { get { return Game.Scene; } }
+
+        /// <summary>
+        /// A new game past the logo, in the InGame state with the intro running.
+        /// </summary>
+        public static GameDriver Launch(bool paid)
+        {
+            StoreStandIn.IsPaid = paid;
+            StoreStandIn.Achievements.Awarded.Clear();
+            GameDriver driver = new GameDriver { Game = new AloneXmasGame(1280, 720) };
+            driver.Game.Initialize();
+            driver.Game.LoadContent();
+            driver.Run(2.5f);
+            return driver;
+        }
+
+        /// <summary>
+        /// A new game skipped to play: the player stands in the bedroom with her lines said.
+        /// </summary>
+        public static GameDriver Play(bool paid = true)
+        {
+            GameDriver driver = Launch(paid);
+            driver.Press(Keys.Enter);
+            driver.Run(9f);
+            return driver;
+        }
+
+        public void Step(params Keys[] keys)
+        {
+            PixGame.InputManager.SetState(new KeyboardState(keys), new MouseState());
+            Game.Update(Frame);
+        }
+
+        public void Run(float seconds)
+        {
+            for (float t = 0; t < seconds; t += Frame)
+            {
+                Step();
+            }
+        }
+
+        public void Press(Keys key)
+        {
+            Step(key);
+            Step();
+        }
+
+        public void Hold(Keys key, float seconds)
+        {
+            for (float t = 0; t < seconds; t += Frame)
+            {
+                Step(key);
+            }
+            Step();
+        }
+
+        public T Find<T>() where T : PixObject
+        {
+            return Scene.Objects.OfType<T>().First();
+        }
+
+        public Room Room(string name)
+        {
+            return State.GetRoom(name);
+        }
+
+        /// <summary>
+        /// Puts the player on the floor of the target's room, centred on it, and lets the room start.
+        /// </summary>
+        public void StandAt(RoomObject target)
+        {
+            Player.Room = target.Room;
+            Player.X = target.MidX - Player.Width / 2;
+            Player.Y = target.Room.FloorMid - Player.Height;
+            Run(0.2f);
+        }
+
+        /// <summary>
+        /// Interact (Up) at the target, then waits out the speech it starts.
+        /// </summary>
+        public void InteractWith(RoomObject target)
+        {
+            StandAt(target);
+            Press(Keys.Up);
+        }
+
+        public bool Says(string text)
+        {
+            return Scene.Objects.OfType<PixText>().Any(t => t.Text.Contains(text));
+        }
+
+        public bool Awarded(string id)
+        {
+            return StoreStandIn.Achievements.Awarded.Contains(id);
+        }
+    }
+}
