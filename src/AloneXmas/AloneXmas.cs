@@ -453,7 +453,6 @@ namespace AloneXmas
               // Snaps the camera to the same resting Y the step before was waiting for, so any
               // overshoot from the last frame's movement is removed.
               PixGame2D.Instance.CameraY = Room.RoomHeight - (PixGame.Instance.ScreenHeight) + AdventureGameState.Instance.BottomLetterbox;
-              pressStartVisible = true;
               PixGame.Instance.AddObject(this.pressStartText);
             }
           },
