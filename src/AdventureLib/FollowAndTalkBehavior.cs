@@ -4,8 +4,8 @@ using PixelEngine;
 namespace AdventureLib
 {
     /// <summary>
-    /// Keeps FollowOffset from the target, following it into other rooms when the actor can open
-    /// doors, and now and then says something when the room is quiet.
+    /// Catches up to FollowOffset from the target, following it into other rooms when the actor can
+    /// open doors, and now and then says something when the room is quiet.
     /// </summary>
     public class FollowAndTalkBehavior : ActorBehavior
     {
@@ -36,7 +36,8 @@ namespace AdventureLib
                 actor.EnterRoomOf(target);
             }
             float distance = Math.Abs(actor.MidX - target.MidX);
-            if (!actor.Walking && (distance > FollowOffset * 1.5f || distance < FollowOffset * 0.5f))
+            // Never backs away, so the player can walk up to the actor (to tickle the brother).
+            if (!actor.Walking && distance > FollowOffset * 1.5f)
             {
                 actor.GoToX(target.MidX + (actor.MidX < target.MidX ? -FollowOffset : FollowOffset));
             }
