@@ -37,8 +37,14 @@ namespace AdventureLib
             targetX = null;
         }
 
+        /// <summary>
+        /// Moves by the speed worked out on the last update, then works out the next one, so a
+        /// subclass that zeroes DX after this (the player on a ladder) stays put.
+        /// </summary>
         public override void Update(float secondsElapsed)
         {
+            base.Update(secondsElapsed);
+            KeepInRoom();
             float direction = Math.Sign(ForceMove);
             ForceMove = 0;
             if (direction != 0)
@@ -62,11 +68,6 @@ namespace AdventureLib
             if (DX != 0)
             {
                 FacingLeft = DX < 0;
-            }
-            base.Update(secondsElapsed);
-            KeepInRoom();
-            if (DX != 0)
-            {
                 Animation.PlaySequence(FacingLeft ? "WalkLeft" : "WalkRight");
             }
             Animation.CurrentSequence.AnimationSpeed = Math.Abs(DX) * 0.02f;

@@ -20,7 +20,7 @@ namespace AdventureLib
         internal string Zone { get; private set; }
         internal bool InGame { get; set; }
 
-        public static float RoomWidth { get { return 120 * PixGame.PixelScale; } }
+        public static float RoomWidth { get { return 128 * PixGame.PixelScale; } }
         public static float RoomHeight { get { return 64 * PixGame.PixelScale; } }
 
         public float StartX { get; private set; }
