@@ -172,6 +172,8 @@ namespace AloneXmas.Tests
             MixingBowl bowl = (MixingBowl)In<Cupboard>(d, "DiningRoom").Item;
             d.InteractWith(In<Cupboard>(d, "DiningRoom"));
             d.Press(Keys.Down);
+            AddFromJar(d, ladder, bowl, In<JarRice>(d, "Kitchen"));
+            Assert.True(d.Says("Rice? In cookies?"));
             AddFromJar(d, ladder, bowl, In<JarFlour>(d, "Kitchen"));
             Assert.True(d.Says("Flour, check!"));
             AddFromJar(d, ladder, bowl, In<JarSugar>(d, "Kitchen"));
@@ -179,6 +181,8 @@ namespace AloneXmas.Tests
             d.InteractWith(bowl);
             d.InteractWith(In<Table>(d, "Kitchen"));
             Assert.True(d.Says("Butter, check!"));
+            d.Press(Keys.Up);
+            Assert.True(d.Says("I've already added\nthe Butter."));
             d.InteractWith(In<Fridge>(d, "Garage"));
             d.Press(Keys.Up);
             Assert.Equal("Cookie Dough", bowl.Name);
@@ -205,22 +209,6 @@ namespace AloneXmas.Tests
             Assert.Null(d.Player.Item);
             d.Press(Keys.Up);
             Assert.True(d.Says("All set for Santa"));
-        }
-
-        [Fact]
-        public void BowlRefusesRiceAndRepeats()
-        {
-            GameDriver d = GameDriver.Play();
-            Ladder ladder = In<Ladder>(d, "Backyard");
-            MixingBowl bowl = (MixingBowl)In<Cupboard>(d, "DiningRoom").Item;
-            d.InteractWith(In<Cupboard>(d, "DiningRoom"));
-            d.Press(Keys.Down);
-            AddFromJar(d, ladder, bowl, In<JarRice>(d, "Kitchen"));
-            Assert.True(d.Says("Rice? In cookies?"));
-            AddFromJar(d, ladder, bowl, In<JarFlour>(d, "Kitchen"));
-            Assert.True(d.Says("Flour, check!"));
-            AddFromJar(d, ladder, bowl, In<JarFlour>(d, "Kitchen"));
-            Assert.True(d.Says("I've already added\nthe Flour."));
         }
 
         [Fact]
