@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using AdventureLib;
 using Microsoft.Xna.Framework.Input;
 using PixelEngine;
@@ -9,11 +8,10 @@ namespace AloneXmas.Tests
 {
     public class ExploreTests
     {
-        // The Interact line of the bottom letterbox (AdventurePlayer.GetActionText is internal).
+        // The Interact line of the bottom letterbox (GameDriver.ActionText).
         private static string ActionText(GameDriver driver)
         {
-            MethodInfo method = typeof(AdventurePlayer).GetMethod("GetActionText", BindingFlags.NonPublic | BindingFlags.Instance);
-            return ((string)method.Invoke(driver.Player, null)).Split('\n')[0];
+            return driver.ActionText.Split('\n')[0];
         }
 
         private static T In<T>(GameDriver driver, string room) where T : RoomObject

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using AdventureLib;
 using Microsoft.Xna.Framework.Input;
 using PixelEngine;
@@ -99,6 +100,19 @@ namespace AloneXmas.Tests
         {
             StandAt(target);
             Press(Keys.Up);
+        }
+
+        /// <summary>
+        /// The bottom letterbox lines (Interact, Drop); the game only draws them, so they are read by
+        /// reflection.
+        /// </summary>
+        public string ActionText
+        {
+            get
+            {
+                return (string)typeof(AdventurePlayer).GetMethod("GetActionText", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Player, null);
+            }
         }
 
         public bool Says(string text)

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using AdventureLib;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -8,13 +7,6 @@ namespace AloneXmas.Tests
 {
     public class ItemTests
     {
-        // The letterbox lines (Interact, Drop); the game only draws them, so they are read by reflection.
-        internal static string ActionText(GameDriver d)
-        {
-            MethodInfo method = typeof(AdventurePlayer).GetMethod("GetActionText", BindingFlags.NonPublic | BindingFlags.Instance);
-            return (string)method.Invoke(d.Player, null);
-        }
-
         internal static T In<T>(GameDriver d, string room) where T : RoomObject
         {
             return d.Scene.Objects.OfType<T>().First(o => o.Room == d.Room(room));
@@ -29,7 +21,7 @@ namespace AloneXmas.Tests
             d.InteractWith(cupboard);
             Assert.Same(bowl, d.Player.Item);
             Assert.Null(cupboard.Item);
-            Assert.Equal("Put Mixing Bowl in cupboard\nDrop Mixing Bowl", ActionText(d));
+            Assert.Equal("Put Mixing Bowl in cupboard\nDrop Mixing Bowl", d.ActionText);
 
             // Dropped, it falls to the floor and is taken from there.
             d.Press(Keys.Down);
