@@ -5,7 +5,7 @@ namespace ColorPickerExample
 {
     public class ColorPickerGame : PixGame
     {
-        private readonly PopupGameState state = new PopupGameState();
+        private PopupGameState state = new PopupGameState();
 
         public ColorPickerGame()
             : base(1280, 720)
@@ -22,6 +22,7 @@ namespace ColorPickerExample
             AddGameState("Picker", state);
             SetGameState("Picker");
             ColorPicker picker = new ColorPicker(400);
+            picker.SetColor(new PixColor(255, 0, 0));
             picker.FinishAction = color => Console.WriteLine("Chosen colour: {0},{1},{2}", color.R, color.G, color.B);
             state.ShowPopup(picker);
         }

@@ -7,8 +7,8 @@ namespace PixelEngine
     /// </summary>
     public class Border : UIElementWrapper
     {
-        private readonly PixColor color;
-        private readonly float thickness;
+        private PixColor color;
+        private float thickness;
 
         public Border(PixColor color, float thickness)
         {

@@ -403,17 +403,15 @@ namespace PixelEngine
                 PixColor newColor = currentColorDisplay.BackgroundColor;
 
                 // Every non-digit becomes a dash, so "12,34 56" and "12-34-56" both split into
-                // three values. Hex letters are dropped too, which usually leaves fewer than three
-                // parts and falls through to the hex branch.
+                // three values. Text with a hex letter, like "1a2b3c", is read as hex below.
                 string[] vals = Regex.Replace(colorString, @"[^\d-]", "-").Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
 
-                if (vals.Length > 2)
+                if (vals.Length > 2 && !Regex.IsMatch(colorString, "[A-Fa-f]"))
                 {
-                    // Values above 255 wrap when cast to byte; for example, 300 becomes 44. Extra
-                    // parts beyond three are ignored.
-                    newColor.R = (byte)int.Parse(vals[0]);
-                    newColor.G = (byte)int.Parse(vals[1]);
-                    newColor.B = (byte)int.Parse(vals[2]);
+                    // Values above 255 give 255. Extra parts beyond three are ignored.
+                    newColor.R = (byte)PixUtil.Clamp(float.Parse(vals[0]), 0, 255);
+                    newColor.G = (byte)PixUtil.Clamp(float.Parse(vals[1]), 0, 255);
+                    newColor.B = (byte)PixUtil.Clamp(float.Parse(vals[2]), 0, 255);
                 }
                 else
                 {

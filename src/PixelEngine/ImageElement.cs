@@ -7,7 +7,7 @@ namespace PixelEngine
     /// </summary>
     public class ImageElement : UIElement
     {
-        private readonly PixImage image;
+        private PixImage image;
 
         public ImageElement(PixImage image)
         {

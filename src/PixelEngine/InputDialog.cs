@@ -10,9 +10,9 @@ namespace PixelEngine
     /// </summary>
     public class InputDialog : UIElementWrapper
     {
-        private readonly PixImage ninePatchImage;
-        private readonly HorizontalStack buttons = new HorizontalStack();
-        private readonly List<DialogInput> inputs = new List<DialogInput>();
+        private PixImage ninePatchImage;
+        private HorizontalStack buttons = new HorizontalStack();
+        private List<DialogInput> inputs = new List<DialogInput>();
 
         public InputDialog(PixImage ninePatchImage, UIElement body)
         {
@@ -45,11 +45,15 @@ namespace PixelEngine
                 if (enter || inputManager.WasClicked(input.ButtonName))
                 {
                     // Closed before the action runs, so an action that opens a popup keeps it.
-                    if (input.CloseOnInput && PixGame.Instance.CurrentGameState is PopupGameState popupState)
+                    PopupGameState popupState = PixGame.Instance.CurrentGameState as PopupGameState;
+                    if (input.CloseOnInput && popupState != null)
                     {
                         popupState.ClosePopup(this);
                     }
-                    input.Action?.Invoke();
+                    if (input.Action != null)
+                    {
+                        input.Action();
+                    }
                     return;
                 }
             }

@@ -8,7 +8,7 @@ namespace PixelEngine
     /// </summary>
     public class LeftRightValueEditor : UIElement
     {
-        private readonly string label;
+        private string label;
         private float value;
         private bool changedByUser;
         private float lessX;
@@ -81,7 +81,7 @@ namespace PixelEngine
 
         private void Step(float amount)
         {
-            Value = MathHelper.Clamp(value + amount, MinValue, MaxValue);
+            Value = PixUtil.Clamp(value + amount, MinValue, MaxValue);
             changedByUser = true;
         }
 

@@ -15,8 +15,9 @@ namespace PixelEngine
         {
             get
             {
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                    "PixelEngine", "SaveState.txt");
+                // Create: where the folder does not exist yet, the plain call returns "".
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+                    Environment.SpecialFolderOption.Create), "PixelEngine", "SaveState.txt");
             }
         }
 

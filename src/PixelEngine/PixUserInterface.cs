@@ -10,7 +10,7 @@ namespace PixelEngine
     /// </summary>
     public class PixUserInterface
     {
-        private readonly Dictionary<int, UIElement> capturedTouches = new Dictionary<int, UIElement>();
+        private Dictionary<int, UIElement> capturedTouches = new Dictionary<int, UIElement>();
         private PixGameState laidOutState;
         private int laidOutCount;
         private int laidOutWidth;
@@ -26,7 +26,8 @@ namespace PixelEngine
         private static List<UIElement> Roots(PixGameState state)
         {
             List<UIElement> roots = new List<UIElement>(state.UIElements);
-            if (state is PopupGameState popupState)
+            PopupGameState popupState = state as PopupGameState;
+            if (popupState != null)
             {
                 roots.AddRange(popupState.Popups);
             }
@@ -36,7 +37,8 @@ namespace PixelEngine
         // While a popup shows, only the top one gets input.
         private static List<UIElement> InputTargets(PixGameState state)
         {
-            if (state is PopupGameState popupState && popupState.PopupShowing)
+            PopupGameState popupState = state as PopupGameState;
+            if (popupState != null && popupState.PopupShowing)
             {
                 return new List<UIElement> { popupState.Popups[popupState.Popups.Count - 1] };
             }
@@ -62,9 +64,9 @@ namespace PixelEngine
             List<UIElement> targets = InputTargets(state);
             foreach (PixTouch touch in inputManager.Touches)
             {
-                if (capturedTouches.TryGetValue(touch.TouchID, out UIElement captured))
+                if (capturedTouches.ContainsKey(touch.TouchID))
                 {
-                    captured.HandleTouch(touch);
+                    capturedTouches[touch.TouchID].HandleTouch(touch);
                 }
                 else
                 {
@@ -129,7 +131,8 @@ namespace PixelEngine
             {
                 root.Draw();
             }
-            if (state is PopupGameState popupState)
+            PopupGameState popupState = state as PopupGameState;
+            if (popupState != null)
             {
                 for (int i = 0; i < popupState.Popups.Count; i++)
                 {

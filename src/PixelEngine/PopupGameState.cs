@@ -7,7 +7,7 @@ namespace PixelEngine
     /// </summary>
     public class PopupGameState : PixGameState
     {
-        private readonly List<UIElement> popups = new List<UIElement>();
+        private List<UIElement> popups = new List<UIElement>();
 
         public bool PopupShowing
         {

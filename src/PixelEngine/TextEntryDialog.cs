@@ -10,8 +10,8 @@ namespace PixelEngine
     /// </summary>
     internal class TextEntryDialog : InputDialog
     {
-        private readonly TextBlock textBlock;
-        private readonly Action<string> finish;
+        private TextBlock textBlock;
+        private Action<string> finish;
         private string text;
         private bool replaceDefault = true;
 
@@ -40,7 +40,11 @@ namespace PixelEngine
         {
             if (inputManager.WasKeyPressed(Keys.Escape))
             {
-                (PixGame.Instance.CurrentGameState as PopupGameState)?.ClosePopup(this);
+                PopupGameState popupState = PixGame.Instance.CurrentGameState as PopupGameState;
+                if (popupState != null)
+                {
+                    popupState.ClosePopup(this);
+                }
                 finish(null);
                 return;
             }

@@ -7,7 +7,7 @@ namespace PixelEngine
     /// </summary>
     public class TextTouchButton : TouchButton
     {
-        private readonly string text;
+        private string text;
 
         public TextTouchButton(string name, string text)
             : base(name)

@@ -5,7 +5,7 @@ namespace PixelEngine
     /// </summary>
     public class TouchButton : UIElement
     {
-        private readonly string name;
+        private string name;
         private bool pressed;
 
         public TouchButton(string name)

@@ -11,7 +11,7 @@ namespace PixelEngine
     public class UIElement
     {
         protected UILayout contentLayout = new UILayout();
-        private readonly UILayout layout = new UILayout();
+        private UILayout layout = new UILayout();
 
         public UIElement()
         {
@@ -67,8 +67,8 @@ namespace PixelEngine
         /// </summary>
         internal void Arrange(float x, float y, float width, float height, bool fill)
         {
-            Vector2 hx = Place((int)HorizontalAlignment, x, width, Width, DesiredSize.X, HorizontalPadding, fill);
-            Vector2 vy = Place((int)VerticalAlignment, y, height, Height, DesiredSize.Y, VerticalPadding, fill);
+            Vector2 hx = Place(HorizontalAlignment, x, width, Width, DesiredSize.X, HorizontalPadding, fill);
+            Vector2 vy = Place(AsHorizontal(VerticalAlignment), y, height, Height, DesiredSize.Y, VerticalPadding, fill);
             layout.Set(hx.X, vy.X, hx.Y, vy.Y);
             float hp = HorizontalAlignment == EHorizontalAlignment.Absolute ? 0 : HorizontalPadding;
             float vp = VerticalAlignment == EVerticalAlignment.Absolute ? 0 : VerticalPadding;
@@ -76,20 +76,37 @@ namespace PixelEngine
             UpdateContentLayout();
         }
 
-        // Alignment values share their order in both enums: start (Left/Top), end, Center,
-        // Stretch, Absolute. Returns (position, size).
-        private static Vector2 Place(int alignment, float start, float slot, float set, float desired, float padding, bool fill)
+        // A vertical alignment places like its horizontal match: Top like Left, Bottom like Right.
+        private static EHorizontalAlignment AsHorizontal(EVerticalAlignment alignment)
         {
             switch (alignment)
             {
-                case 1:
+                case EVerticalAlignment.Bottom:
+                    return EHorizontalAlignment.Right;
+                case EVerticalAlignment.Center:
+                    return EHorizontalAlignment.Center;
+                case EVerticalAlignment.Stretch:
+                    return EHorizontalAlignment.Stretch;
+                case EVerticalAlignment.Absolute:
+                    return EHorizontalAlignment.Absolute;
+                default:
+                    return EHorizontalAlignment.Left;
+            }
+        }
+
+        // Returns (position, size).
+        private static Vector2 Place(EHorizontalAlignment alignment, float start, float slot, float set, float desired, float padding, bool fill)
+        {
+            switch (alignment)
+            {
+                case EHorizontalAlignment.Right:
                     return new Vector2(start + slot - desired, desired);
-                case 2:
+                case EHorizontalAlignment.Center:
                     return new Vector2(start + (slot - desired) / 2, desired);
-                case 4:
+                case EHorizontalAlignment.Absolute:
                     return new Vector2(start + padding, set > 0 ? set : slot - padding);
                 default:
-                    bool stretch = alignment == 3 || fill;
+                    bool stretch = alignment == EHorizontalAlignment.Stretch || fill;
                     return new Vector2(start, stretch && set <= 0 ? slot : desired);
             }
         }

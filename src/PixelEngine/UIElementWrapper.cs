@@ -24,7 +24,10 @@ namespace PixelEngine
         public override void UpdateContentLayout()
         {
             base.UpdateContentLayout();
-            Child?.Arrange(contentLayout.Offset.X, contentLayout.Offset.Y, contentLayout.Width, contentLayout.Height, true);
+            if (Child != null)
+            {
+                Child.Arrange(contentLayout.Offset.X, contentLayout.Offset.Y, contentLayout.Width, contentLayout.Height, true);
+            }
         }
     }
 }

@@ -8,8 +8,8 @@ namespace AloneXmas.Tests
     public class ColorPickerTests
     {
         private const float Frame = 1 / 60f;
-        private readonly PixGame game;
-        private readonly PopupGameState state = new PopupGameState();
+        private PixGame game;
+        private PopupGameState state = new PopupGameState();
         private PixColor? chosen;
 
         public ColorPickerTests()
@@ -99,14 +99,17 @@ namespace AloneXmas.Tests
             UIElement green = RightSection(picker).Children[1];
             Vector2 greenRight = green.ContentLayout.Offset + new Vector2(green.ContentLayout.Width - 2, 4);
             Vector2 redRight = red.ContentLayout.Offset + new Vector2(red.ContentLayout.Width - 2, 4);
+            // The "<" sits left of the widest value, "255", and the ">".
+            Vector2 greenLeft = greenRight - new Vector2(game.DefaultFont.MeasureString("<255", PixUI.DefaultScale).X + PixUI.DefaultScale * 6, 0);
 
-            // The editors start at 0 until the colour is first set, so the result is (1, 2, 0).
-            Click(greenRight);
-            Click(greenRight);
+            picker.SetColor(new PixColor(254, 1, 0));
             Click(redRight);
+            Click(redRight);
+            Click(greenLeft);
+            Click(greenLeft);
             Click(Button(picker, 0));
 
-            Assert.Equal((1, 2, 0), (chosen.Value.R, chosen.Value.G, chosen.Value.B));
+            Assert.Equal((255, 0, 0), (chosen.Value.R, chosen.Value.G, chosen.Value.B));
         }
 
         private void EnterRgb(string text)
@@ -120,7 +123,7 @@ namespace AloneXmas.Tests
             }
             foreach (char c in text)
             {
-                Key(c == '-' ? Keys.OemMinus : char.IsDigit(c) ? Keys.D0 + (c - '0') : Keys.A + (c - 'A'));
+                Key(c == '-' ? Keys.OemMinus : char.IsDigit(c) ? Keys.D0 + (c - '0') : Keys.A + (char.ToUpper(c) - 'A'));
             }
             Key(Keys.Enter);
             Assert.True(state.PopupShowing);
@@ -134,6 +137,10 @@ namespace AloneXmas.Tests
             AssertColor(255, 0, 0, chosen);
             EnterRgb("00FF00");
             AssertColor(0, 255, 0, chosen);
+            EnterRgb("1a2b3c");
+            AssertColor(26, 43, 60, chosen);
+            EnterRgb("300-20-30");
+            AssertColor(255, 20, 30, chosen);
 
             chosen = null;
             ColorPicker picker = Show();

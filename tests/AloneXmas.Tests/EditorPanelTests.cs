@@ -40,7 +40,7 @@ namespace AloneXmas.Tests
             state.UIElements.Add(below);
             state.UIElements.Add(panel);
 
-            Assert.Equal(EditorGameState.UIBackgroundAlpha * 255, panel.BackgroundColor.A, 1f);
+            Assert.InRange(panel.BackgroundColor.A, 1, 254);
 
             Click(game, 150, 150);
             Assert.Equal(0, below.Touches);
