@@ -1,4 +1,4 @@
-// Stands in for the platform app store (trial/purchase and the achievements service), which cannot be had here.
+// Stands in for the platform app store (trial mode and the achievements service), which cannot be had here.
 namespace PixelEngine
 {
     public static class StoreStandIn
@@ -7,10 +7,5 @@ namespace PixelEngine
         public static bool IsPaid { get; set; }
 
         public static AchievementRecorder Achievements { get; } = new AchievementRecorder();
-
-        public static bool Purchase()
-        {
-            return false;
-        }
     }
 }

@@ -7,8 +7,8 @@ namespace PixelEngine
     /// </summary>
     public class BrarafenLogoState : PixGameState
     {
-        private readonly string nextStateName;
-        private readonly int pixelScale;
+        private string nextStateName;
+        private int pixelScale;
         private float seconds;
 
         public BrarafenLogoState(string nextStateName, int pixelScale)
@@ -38,7 +38,7 @@ namespace PixelEngine
             // The logo art is a placeholder block in the middle of the screen.
             PixGame game = PixGame.Instance;
             int size = 32 * pixelScale;
-            game.ScreenGraphicsContext.DrawRectangle(new Rectangle((game.ScreenWidth - size) / 2, (game.ScreenHeight - size) / 2, size, size),
+            game.UIGraphicsContext.DrawRectangle(new Rectangle((game.ScreenWidth - size) / 2, (game.ScreenHeight - size) / 2, size, size),
                 PixColor.White, 0.5f);
         }
     }

@@ -11,9 +11,6 @@ namespace PixelEngine
         public string Name { get; set; }
 
         [XmlAttribute]
-        public string File { get; set; }
-
-        [XmlAttribute]
         public int SpriteWidth { get; set; }
 
         [XmlAttribute]

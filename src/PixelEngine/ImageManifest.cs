@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 namespace PixelEngine
 {
     /// <summary>
-    /// Content/Textures/ImageManifest.xml: the file and frame size of each image.
+    /// Content/Textures/ImageManifest.xml: the frame size of each image (its file is the name plus ".png").
     /// </summary>
     public class ImageManifest
     {

@@ -8,32 +8,20 @@ namespace PixelEngine
     /// </summary>
     public class KeyMapping : IInputMapping
     {
-        private readonly Keys[] keys;
-        private float heldSeconds;
+        private Keys[] keys;
 
         public KeyMapping(params Keys[] keys)
         {
             this.keys = keys;
-            RepeatDelay = 0.5f;
         }
 
+        // The interface asks for key repeat; nothing uses it.
         public bool DoRepeat { get; set; }
         public float RepeatDelay { get; set; }
 
         public bool CheckRepeat(PixInputManager inputManager, float secondsElapsed)
         {
-            if (!DoRepeat || !IsDown(inputManager))
-            {
-                heldSeconds = 0;
-                return false;
-            }
-            heldSeconds += secondsElapsed;
-            if (heldSeconds < RepeatDelay)
-            {
-                return false;
-            }
-            heldSeconds -= RepeatDelay;
-            return true;
+            return false;
         }
 
         public bool IsDown(PixInputManager inputManager)

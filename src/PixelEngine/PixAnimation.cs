@@ -9,7 +9,7 @@ namespace PixelEngine
     /// </summary>
     public class PixAnimation
     {
-        private readonly Dictionary<string, PixAnimationSequence> sequences = new Dictionary<string, PixAnimationSequence>();
+        private Dictionary<string, PixAnimationSequence> sequences = new Dictionary<string, PixAnimationSequence>();
         private float frameSeconds;
 
         public PixImage Image { get; private set; }

@@ -99,7 +99,7 @@ namespace PixelEngine
 
         private static byte ToByte(float value)
         {
-            return (byte)Math.Round(MathHelper.Clamp(value, 0f, 1f) * 255f);
+            return (byte)Math.Round(PixUtil.Clamp(value, 0f, 1f) * 255f);
         }
     }
 }

@@ -60,7 +60,7 @@ namespace PixelEngine
         public override void SetScene(PixScene scene)
         {
             base.SetScene(scene);
-            graphicsContext = UseCamera ? PixGame.Instance.GraphicsContext : PixGame.Instance.ScreenGraphicsContext;
+            graphicsContext = UseCamera ? PixGame.Instance.GraphicsContext : PixGame.Instance.UIGraphicsContext;
         }
 
         public override void Update(float secondsElapsed)

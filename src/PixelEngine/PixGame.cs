@@ -14,11 +14,11 @@ namespace PixelEngine
     /// </summary>
     public partial class PixGame
     {
-        private readonly Dictionary<string, PixGameState> gameStates = new Dictionary<string, PixGameState>();
-        private readonly Dictionary<string, ImageInfo> manifest = new Dictionary<string, ImageInfo>();
-        private readonly Dictionary<string, PixImage> images = new Dictionary<string, PixImage>();
-        private readonly Dictionary<string, PixFont> fonts = new Dictionary<string, PixFont>();
-        private readonly Dictionary<string, SoundEffect> sounds = new Dictionary<string, SoundEffect>();
+        private Dictionary<string, PixGameState> gameStates = new Dictionary<string, PixGameState>();
+        private Dictionary<string, ImageInfo> manifest = new Dictionary<string, ImageInfo>();
+        private Dictionary<string, PixImage> images = new Dictionary<string, PixImage>();
+        private Dictionary<string, PixFont> fonts = new Dictionary<string, PixFont>();
+        private Dictionary<string, SoundEffect> sounds = new Dictionary<string, SoundEffect>();
 
         public static PixGame Instance { get; private set; }
         public static int PixelScale { get; set; } = 8;
@@ -32,7 +32,6 @@ namespace PixelEngine
         public PixUserInterface UserInterface { get; private set; }
         public PixGraphicsContext GraphicsContext { get; private set; }
         public PixGraphicsContext UIGraphicsContext { get; private set; }
-        public PixGraphicsContext ScreenGraphicsContext { get { return UIGraphicsContext; } }
         public GraphicsDevice GraphicsDevice { get; internal set; }
         public SpriteBatch SpriteBatch { get; internal set; }
         public PixGameState CurrentGameState { get; private set; }
@@ -40,7 +39,6 @@ namespace PixelEngine
         public bool ShowLogo { get { return true; } }
         public bool IsPaused { get; private set; }
         public bool ExitRequested { get; private set; }
-        public List<PixSoundInstance> PlayingSounds { get; } = new List<PixSoundInstance>();
 
         public PixImage SingleWhitePixelImage { get; set; }
         public PixFont DefaultFont { get; set; }
@@ -131,8 +129,7 @@ namespace PixelEngine
             {
                 ImageInfo info;
                 manifest.TryGetValue(name, out info);
-                string file = info != null && info.File != null ? info.File : name + ".png";
-                image = PixImage.FromFile(name, Path.Combine(ContentRoot, DefaultImagePath, file),
+                image = PixImage.FromFile(Path.Combine(ContentRoot, DefaultImagePath, name + ".png"),
                     info != null && info.Scale > 0 ? info.Scale : PixelScale,
                     info != null ? info.SpriteWidth : 0, info != null ? info.SpriteHeight : 0);
                 images[name] = image;
@@ -145,7 +142,7 @@ namespace PixelEngine
             PixFont font;
             if (!fonts.TryGetValue(name, out font))
             {
-                font = new PixFont(PixImage.FromFile(name, Path.Combine(ContentRoot, DefaultFontPath, name + ".png"), 1, 0, 0));
+                font = new PixFont(PixImage.FromFile(Path.Combine(ContentRoot, DefaultFontPath, name + ".png"), 1, 0, 0));
                 fonts[name] = font;
             }
             return font;
@@ -193,19 +190,12 @@ namespace PixelEngine
         {
             SoundEffect effect;
             sounds.TryGetValue(name, out effect);
-            PixSoundInstance instance = new PixSoundInstance(name, effect, loop);
-            PlayingSounds.Add(instance);
-            return instance;
+            return new PixSoundInstance(effect, loop);
         }
 
         public void AddGameState(string name, PixGameState state)
         {
             gameStates[name] = state;
-        }
-
-        public PixGameState GetGameState(string name)
-        {
-            return gameStates[name];
         }
 
         public void SetGameState(string name)

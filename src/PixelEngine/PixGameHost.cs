@@ -9,8 +9,8 @@ namespace PixelEngine
     /// </summary>
     public class PixGameHost : Game
     {
-        private readonly PixGame game;
-        private readonly GraphicsDeviceManager graphics;
+        private PixGame game;
+        private GraphicsDeviceManager graphics;
 
         public PixGameHost(PixGame game)
         {

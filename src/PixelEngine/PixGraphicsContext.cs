@@ -9,7 +9,7 @@ namespace PixelEngine
     /// </summary>
     public class PixGraphicsContext
     {
-        private readonly bool useCamera;
+        private bool useCamera;
 
         public PixGraphicsContext(bool useCamera)
         {

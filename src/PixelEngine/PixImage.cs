@@ -13,7 +13,6 @@ namespace PixelEngine
         private PixColor[] colorData;
         private Texture2D texture;
 
-        public string Name { get; private set; }
         public int Width { get; private set; }
         public int Height { get; private set; }
         public int SpriteWidth { get; private set; }
@@ -53,7 +52,7 @@ namespace PixelEngine
         /// Loads a PNG lazily; its size is read from the PNG header. Sprite sizes are in art pixels
         /// (0 = the whole image).
         /// </summary>
-        public static PixImage FromFile(string name, string path, int scale, int spriteWidth, int spriteHeight)
+        public static PixImage FromFile(string path, int scale, int spriteWidth, int spriteHeight)
         {
             byte[] header = new byte[24];
             using (FileStream stream = File.OpenRead(path))
@@ -64,7 +63,6 @@ namespace PixelEngine
             int height = (header[20] << 24) | (header[21] << 16) | (header[22] << 8) | header[23];
             return new PixImage
             {
-                Name = name,
                 path = path,
                 Scale = scale,
                 Width = width * scale,

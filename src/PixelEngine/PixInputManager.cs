@@ -12,22 +12,18 @@ namespace PixelEngine
     public class PixInputManager
     {
         private const float DoubleTapSeconds = 0.35f;
-        private const float HoldSeconds = 0.6f;
         private const float DragDistance = 10f;
 
-        private readonly Dictionary<string, List<IInputMapping>> mappings = new Dictionary<string, List<IInputMapping>>();
-        private readonly HashSet<string> repeated = new HashSet<string>();
+        private Dictionary<string, List<IInputMapping>> mappings = new Dictionary<string, List<IInputMapping>>();
         // Value false: added since the last Update and not yet checked; such a press survives
         // one Update, so presses made between frames (by tests or hosts) are still seen.
-        private readonly Dictionary<string, bool> pressed = new Dictionary<string, bool>();
+        private Dictionary<string, bool> pressed = new Dictionary<string, bool>();
         private KeyboardState nextKeyboard;
         private MouseState nextMouse;
         private float time;
-        private float downSeconds;
         private Vector2 downPosition;
         private Vector2 lastPosition;
         private bool dragging;
-        private bool holdSent;
         private float lastTapTime = -1f;
 
         public KeyboardState CurrentKeyboard { get; private set; }
@@ -63,19 +59,10 @@ namespace PixelEngine
                 }
             }
 
-            repeated.Clear();
-            foreach (KeyValuePair<string, List<IInputMapping>> mapping in mappings)
-            {
-                if (mapping.Value.Any(m => m.CheckRepeat(this, secondsElapsed)))
-                {
-                    repeated.Add(mapping.Key);
-                }
-            }
-
-            UpdateTouch(secondsElapsed);
+            UpdateTouch();
         }
 
-        private void UpdateTouch(float secondsElapsed)
+        private void UpdateTouch()
         {
             Touches.Clear();
             Gestures.Clear();
@@ -87,20 +74,12 @@ namespace PixelEngine
             {
                 Touches.Add(new PixTouch(0, EPixTouchState.Pressed, position));
                 downPosition = position;
-                downSeconds = 0;
                 dragging = false;
-                holdSent = false;
             }
             else if (down)
             {
-                downSeconds += secondsElapsed;
                 Touches.Add(new PixTouch(0, position != lastPosition ? EPixTouchState.Moved : EPixTouchState.Held, position));
                 dragging |= Vector2.Distance(position, downPosition) > DragDistance;
-                if (!dragging && !holdSent && downSeconds >= HoldSeconds)
-                {
-                    holdSent = true;
-                    Gestures.Add(new PixGesture(EPixGestureType.Hold, position));
-                }
             }
             else if (wasDown)
             {
@@ -109,7 +88,7 @@ namespace PixelEngine
                 {
                     Gestures.Add(new PixGesture(EPixGestureType.Drag, position));
                 }
-                else if (!holdSent)
+                else
                 {
                     bool doubleTap = lastTapTime >= 0 && time - lastTapTime <= DoubleTapSeconds;
                     Gestures.Add(new PixGesture(doubleTap ? EPixGestureType.DoubleTap : EPixGestureType.Tap, position));
@@ -121,7 +100,8 @@ namespace PixelEngine
 
         public void AddMapping(string name, IInputMapping mapping)
         {
-            if (!mappings.TryGetValue(name, out List<IInputMapping> list))
+            List<IInputMapping> list;
+            if (!mappings.TryGetValue(name, out list))
             {
                 mappings[name] = list = new List<IInputMapping>();
             }
@@ -130,7 +110,8 @@ namespace PixelEngine
 
         public bool IsDown(string name)
         {
-            return mappings.TryGetValue(name, out List<IInputMapping> list) && list.Any(m => m.IsDown(this));
+            List<IInputMapping> list;
+            return mappings.TryGetValue(name, out list) && list.Any(m => m.IsDown(this));
         }
 
         public bool WasPressed(string name)
@@ -140,8 +121,8 @@ namespace PixelEngine
                 pressed[name] = true;
                 return true;
             }
-            return repeated.Contains(name)
-                || (mappings.TryGetValue(name, out List<IInputMapping> list) && list.Any(m => m.WasPressed(this)));
+            List<IInputMapping> list;
+            return mappings.TryGetValue(name, out list) && list.Any(m => m.WasPressed(this));
         }
 
         public bool WasClicked(string name)

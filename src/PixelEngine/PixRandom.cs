@@ -7,7 +7,7 @@ namespace PixelEngine
     /// </summary>
     public class PixRandom
     {
-        private readonly Random random = new Random();
+        private Random random = new Random();
 
         public float Next()
         {

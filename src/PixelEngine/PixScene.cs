@@ -10,7 +10,7 @@ namespace PixelEngine
     /// </summary>
     public class PixScene
     {
-        private readonly List<PixObject> objects = new List<PixObject>();
+        private List<PixObject> objects = new List<PixObject>();
 
         public IReadOnlyList<PixObject> Objects { get { return objects; } }
         public float CameraX { get; set; }

@@ -4,23 +4,14 @@ using Microsoft.Xna.Framework.Audio;
 namespace PixelEngine
 {
     /// <summary>
-    /// Handle of a started sound. Without an audio device it only keeps its state.
+    /// Handle of a started sound. Without an audio device it does nothing.
     /// </summary>
     public class PixSoundInstance
     {
         private SoundEffectInstance instance;
 
-        public string Name { get; private set; }
-        public bool Loop { get; private set; }
-        public bool Playing { get; private set; }
-        public float Volume { get; private set; }
-
-        public PixSoundInstance(string name, SoundEffect effect, bool loop)
+        public PixSoundInstance(SoundEffect effect, bool loop)
         {
-            Name = name;
-            Loop = loop;
-            Playing = true;
-            Volume = 1f;
             try
             {
                 if (effect != null)
@@ -38,8 +29,6 @@ namespace PixelEngine
 
         public void Stop()
         {
-            Playing = false;
-            PixGame.Instance.PlayingSounds.Remove(this);
             if (instance != null)
             {
                 instance.Stop();
@@ -48,10 +37,9 @@ namespace PixelEngine
 
         public void SetVolume(float volume)
         {
-            Volume = Math.Clamp(volume, 0f, 1f);
             if (instance != null)
             {
-                instance.Volume = Volume;
+                instance.Volume = PixUtil.Clamp(volume, 0f, 1f);
             }
         }
     }

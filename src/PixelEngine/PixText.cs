@@ -8,7 +8,7 @@ namespace PixelEngine
     /// </summary>
     public class PixText : PixEntity
     {
-        private readonly StringBuilder text = new StringBuilder();
+        private StringBuilder text = new StringBuilder();
         private PixFont font;
 
         public string Text
@@ -62,7 +62,7 @@ namespace PixelEngine
             {
                 return;
             }
-            PixGraphicsContext context = DrawAbsolute ? PixGame.Instance.ScreenGraphicsContext : graphicsContext;
+            PixGraphicsContext context = DrawAbsolute ? PixGame.Instance.UIGraphicsContext : graphicsContext;
             context.DrawText(Font, Text, X, Y, Depth, Color, TextScale);
         }
     }

@@ -7,8 +7,8 @@ namespace PixelEngine
     /// </summary>
     public class RandomBucket<T>
     {
-        private readonly PixRandom random;
-        private readonly List<KeyValuePair<T, float>> items = new List<KeyValuePair<T, float>>();
+        private PixRandom random;
+        private List<KeyValuePair<T, float>> items = new List<KeyValuePair<T, float>>();
         private float totalWeight;
 
         public RandomBucket()

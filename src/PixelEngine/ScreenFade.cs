@@ -7,8 +7,8 @@ namespace PixelEngine
     /// </summary>
     public class ScreenFade : PixObject
     {
-        private readonly PixColor color;
-        private readonly float depth;
+        private PixColor color;
+        private float depth;
         private float fromAlpha;
         private float toAlpha;
         private float seconds;
@@ -44,7 +44,7 @@ namespace PixelEngine
         public override void Update(float secondsElapsed)
         {
             elapsed += secondsElapsed;
-            float t = seconds > 0 ? MathHelper.Clamp(elapsed / seconds, 0f, 1f) : 1f;
+            float t = seconds > 0 ? PixUtil.Clamp(elapsed / seconds, 0f, 1f) : 1f;
             Alpha = MathHelper.Lerp(fromAlpha, toAlpha, t);
         }
 
@@ -57,7 +57,7 @@ namespace PixelEngine
             PixGame game = PixGame.Instance;
             PixColor drawColor = color;
             drawColor.A = (byte)(Alpha * 255);
-            game.ScreenGraphicsContext.DrawRectangle(new Rectangle(0, 0, game.ScreenWidth, game.ScreenHeight), drawColor, depth);
+            game.UIGraphicsContext.DrawRectangle(new Rectangle(0, 0, game.ScreenWidth, game.ScreenHeight), drawColor, depth);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace PixelEngine
             if (Fade && particle.Duration > 0)
             {
                 PixColor color = particle.Color;
-                color.A = (byte)(255 * System.Math.Max(0f, 1f - particle.Age / particle.Duration));
+                color.A = (byte)(255 * PixUtil.Clamp(1f - particle.Age / particle.Duration, 0f, 1f));
                 particle.Color = color;
             }
             return true;

@@ -93,7 +93,7 @@ namespace AloneXmas.Tests
             Assert.True(RunUntil(d, 3f, () => d.Says("What's that sound?")));
             Peabody peabody = Peabody.Instance;
             Assert.True(d.Scene.Contains(peabody));
-            Assert.Contains(PixGame.Instance.PlayingSounds, s => s.Name == "XmasCarol");
+            Assert.NotNull(GameDriver.Sound(peabody, "xmasCarol"));
             Refuses(d, bed, "Not with that\nhorrible Xmas\ncaroling going on!");
 
             // Five snowballs drive him and his dog off; the carol stops.
@@ -109,7 +109,7 @@ namespace AloneXmas.Tests
             }
             Assert.True(d.Says("I warned you!!"));
             Assert.True(d.Awarded("Neighbor"));
-            Assert.DoesNotContain(PixGame.Instance.PlayingSounds, s => s.Name == "XmasCarol");
+            Assert.Null(GameDriver.Sound(peabody, "xmasCarol"));
             MrPickles dog = peabody.Dog;
             Assert.True(RunUntil(d, 60f, () => !d.Scene.Contains(peabody)));
             Assert.True(dog.X < peabody.Room.StartX);
@@ -122,7 +122,7 @@ namespace AloneXmas.Tests
             Assert.Same(living, d.State.CurrentRoom);
             Assert.True(RunUntil(d, 15f, () => d.Scene.Objects.OfType<ScrollingCredits>().Any()));
             Assert.Contains(d.Scene.Objects, o => o is ScreenFade);
-            Assert.Contains(PixGame.Instance.PlayingSounds, s => s.Name == "SleighBells");
+            Assert.NotNull(GameDriver.Sound(d.Scene.Objects.OfType<EndingSequence>().Single(), "bellSound"));
             Assert.True(d.State.InCredits);
             // The credits take their time to scroll by.
             d.Run(10f);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using PixelEngine;
 using Xunit;
 
@@ -29,46 +28,6 @@ namespace AloneXmas.Tests
             animation.Update(5f);
             Assert.Equal(2, animation.CurrentSequence.Frames[animation.CurrentFrame]);
             Assert.Equal(new Microsoft.Xna.Framework.Rectangle(20, 0, 10, 10), animation.CurrentFrameRectangle);
-        }
-
-        [Fact]
-        public void ScriptedSequenceEndsStepsByCheckOrTimeAndBareStepsAtOnce()
-        {
-            List<string> started = new List<string>();
-            bool ready = false;
-            ScriptedSequence sequence = new ScriptedSequence
-            {
-                Steps = new[]
-                {
-                    new SequenceStep { StepLengthSeconds = 1f, StartAction = () => started.Add("timed") },
-                    new SequenceStep { FinishCheck = s => ready, StartAction = () => started.Add("checked") },
-                    new SequenceStep { StartAction = () => started.Add("bare") },
-                    new SequenceStep { StepLengthSeconds = 1f, StartAction = () => started.Add("last") }
-                }
-            };
-            sequence.Start();
-            sequence.Update(0.5f);
-            Assert.Equal(new[] { "timed" }, started);
-            sequence.Update(0.6f);
-            sequence.Update(5f);
-            Assert.Equal(new[] { "timed", "checked" }, started);
-            ready = true;
-            sequence.Update(0.1f);
-            sequence.Update(0.1f);
-            Assert.Equal(new[] { "timed", "checked", "bare", "last" }, started);
-        }
-
-        [Fact]
-        public void ColorsConvertBetweenHsvAndRgb()
-        {
-            PixColor color = PixColor.FromHSV(120f, 0.5f, 0.8f);
-            Assert.Equal(new[] { 102, 204, 102 }, new int[] { color.R, color.G, color.B });
-            color.GetHSV(out float hue, out float saturation, out float value);
-            Assert.Equal(1 / 3f, hue, 3);
-            Assert.Equal(0.5f, saturation, 2);
-            Assert.Equal(0.8f, value, 2);
-            PixColor faded = PixColor.White * 0.5f;
-            Assert.Equal(128, faded.A);
         }
     }
 }

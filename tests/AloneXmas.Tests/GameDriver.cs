@@ -19,15 +19,24 @@ namespace AloneXmas.Tests
         public PixScene Scene { get { return Game.Scene; } }
 
         /// <summary>
-        /// A new game past the logo, in the InGame state with the intro running.
+        /// A new game, loaded, before its first Update.
         /// </summary>
-        public static GameDriver Launch(bool paid)
+        public static GameDriver Start(bool paid)
         {
             StoreStandIn.IsPaid = paid;
             StoreStandIn.Achievements.Awarded.Clear();
             GameDriver driver = new GameDriver { Game = new AloneXmasGame(1280, 720) };
             driver.Game.Initialize();
             driver.Game.LoadContent();
+            return driver;
+        }
+
+        /// <summary>
+        /// A new game past the logo, in the InGame state with the intro running.
+        /// </summary>
+        public static GameDriver Launch(bool paid)
+        {
+            GameDriver driver = Start(paid);
             driver.Run(2.5f);
             return driver;
         }
@@ -118,6 +127,14 @@ namespace AloneXmas.Tests
         public bool Says(string text)
         {
             return Scene.Objects.OfType<PixText>().Any(t => t.Text.Contains(text));
+        }
+
+        /// <summary>
+        /// The sound a game object keeps in a private field while it plays (null once stopped).
+        /// </summary>
+        public static PixSoundInstance Sound(object owner, string field)
+        {
+            return (PixSoundInstance)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         public bool Awarded(string id)

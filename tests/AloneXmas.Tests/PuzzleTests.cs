@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using AdventureLib;
 using Microsoft.Xna.Framework.Input;
 using PixelEngine;
@@ -12,11 +11,6 @@ namespace AloneXmas.Tests
         private static T In<T>(GameDriver d, string room) where T : RoomObject
         {
             return ItemTests.In<T>(d, room);
-        }
-
-        private static bool Looping(string sound)
-        {
-            return PixGame.Instance.PlayingSounds.Any(s => s.Name == sound && s.Loop && s.Playing);
         }
 
         private static void RunUntil(GameDriver d, Func<bool> done)
@@ -90,13 +84,13 @@ namespace AloneXmas.Tests
         {
             GameDriver d = GameDriver.Play();
             Santa santa = Santa.Instance;
-            Assert.True(Looping("SleighBells"));
+            Assert.NotNull(GameDriver.Sound(santa, "sleighBells"));
             d.InteractWith(In<Snowman>(d, "BackRoomBack"));
             Assert.IsType<Branch>(d.Player.Item);
             d.InteractWith(santa);
             Assert.True(santa.Collapsed);
             Assert.Equal("Collapse", santa.Animation.CurrentSequence.Name);
-            Assert.False(Looping("SleighBells"));
+            Assert.Null(GameDriver.Sound(santa, "sleighBells"));
             Assert.Null(d.Player.Item);
             Assert.True(d.Says("Take that!"));
         }
@@ -219,11 +213,11 @@ namespace AloneXmas.Tests
             d.InteractWith(sink);
             Assert.True(sink.On);
             Assert.Equal("On", sink.Animation.CurrentSequence.Name);
-            Assert.True(Looping("Faucet"));
+            Assert.NotNull(GameDriver.Sound(sink, "faucetSound"));
             d.Press(Keys.Up);
             Assert.False(sink.On);
             Assert.Equal("Off", sink.Animation.CurrentSequence.Name);
-            Assert.False(Looping("Faucet"));
+            Assert.Null(GameDriver.Sound(sink, "faucetSound"));
         }
 
         [Fact]

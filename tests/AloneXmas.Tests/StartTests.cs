@@ -13,12 +13,12 @@ namespace AloneXmas.Tests
         [Fact]
         public void LogoMovesOnToTheIntroWhichSkipsToTheBedroom()
         {
-            StoreStandIn.IsPaid = false;
-            AloneXmasGame game = new AloneXmasGame(1280, 720);
-            game.Initialize();
-            game.LoadContent();
-            Assert.IsType<BrarafenLogoState>(game.CurrentGameState);
-            GameDriver driver = GameDriver.Play(false);
+            GameDriver driver = GameDriver.Start(false);
+            Assert.IsType<BrarafenLogoState>(driver.Game.CurrentGameState);
+            driver.Run(2.5f);
+            Assert.IsType<InGame>(driver.Game.CurrentGameState);
+            driver.Press(Keys.Enter);
+            driver.Run(9f);
             Assert.True(driver.State.GameStarted);
             Assert.IsType<Bedroom>(driver.Player.Room);
             Assert.Same(driver.Player.Room, driver.State.CurrentRoom);
