@@ -13,13 +13,13 @@ namespace AdventureLib
     /// </summary>
     public class AdventureGameState : PopupGameState
     {
-        private readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
-        private readonly Dictionary<string, float> groundLevels = new Dictionary<string, float>();
-        private readonly List<Zone> zones = new List<Zone>();
-        private readonly List<SideDoor> sideDoors = new List<SideDoor>();
-        private readonly ScreenFade fade = new ScreenFade(PixColor.Black, 0.001f);
+        private Dictionary<string, Room> rooms = new Dictionary<string, Room>();
+        private Dictionary<string, float> groundLevels = new Dictionary<string, float>();
+        private List<SideDoor> sideDoors = new List<SideDoor>();
+        private ScreenFade fade = new ScreenFade(PixColor.Black, 0.001f);
         private Room roomToStart;
         private bool sayRoomText;
+        private bool popupWasShowing;
 
         protected UIElement inputButtonDock;
         protected UIElement menuButton;
@@ -54,12 +54,8 @@ namespace AdventureLib
             {
                 ClosePopup();
             }
-            foreach (PixObject obj in Scene.Objects.ToArray())
-            {
-                Scene.RemoveObject(obj);
-            }
+            PixGame.Instance.RemoveAllObjectsExcept(null);
             rooms.Clear();
-            zones.Clear();
             groundLevels.Clear();
             sideDoors.Clear();
             CurrentRoom = null;
@@ -73,7 +69,10 @@ namespace AdventureLib
         {
             base.Update(secondsElapsed);
             fade.Update(secondsElapsed);
-            if (PixGame.Instance.IsPaused || PopupShowing)
+            // The key or click that closed a popup must not also act in the game (Space is Interact).
+            bool popupClosed = popupWasShowing;
+            popupWasShowing = PopupShowing;
+            if (PixGame.Instance.IsPaused || PopupShowing || popupClosed)
             {
                 return;
             }
@@ -86,6 +85,7 @@ namespace AdventureLib
                 }
             }
             Scene.Update(secondsElapsed);
+            popupWasShowing = PopupShowing;
             PixelParticleSystem.Update(secondsElapsed);
             foreach (Room room in rooms.Values)
             {
@@ -138,9 +138,11 @@ namespace AdventureLib
             }
         }
 
+        /// <summary>
+        /// Zones are known by name alone (Room's zone, SetZoneGroundLevel): nothing to keep.
+        /// </summary>
         public void AddZone(Zone zone)
         {
-            zones.Add(zone);
         }
 
         public void SetZoneGroundLevel(string zoneName, float groundLevel)

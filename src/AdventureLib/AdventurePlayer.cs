@@ -71,7 +71,8 @@ namespace AdventureLib
                 return "";
             }
             string primary, secondary;
-            GetActions(out primary, out _, out secondary, out _);
+            Action primaryAction, secondaryAction;
+            GetActions(out primary, out primaryAction, out secondary, out secondaryAction);
             return (primary ?? "") + "\n" + (secondary ?? "");
         }
 
@@ -92,8 +93,9 @@ namespace AdventureLib
                 bool interact = input.WasPressed("Interact");
                 if (interact || input.WasPressed("Drop"))
                 {
+                    string primary, secondary;
                     Action primaryAction, secondaryAction;
-                    GetActions(out _, out primaryAction, out _, out secondaryAction);
+                    GetActions(out primary, out primaryAction, out secondary, out secondaryAction);
                     Action act = interact ? primaryAction : secondaryAction;
                     if (act != null)
                     {

@@ -9,7 +9,7 @@ namespace AdventureLib
     /// </summary>
     public class BehavingActor : MovingActor
     {
-        private readonly Dictionary<string, ActorBehavior> behaviors = new Dictionary<string, ActorBehavior>();
+        private Dictionary<string, ActorBehavior> behaviors = new Dictionary<string, ActorBehavior>();
 
         public bool ObeyObjectBounds { get; set; }
 

@@ -18,6 +18,11 @@ namespace AdventureLib
         public string Sound { get { return "DefaultItem"; } }
         public ItemContainer Container { get; internal set; }
 
+        /// <summary>
+        /// In its room and in no container: neither held nor put away.
+        /// </summary>
+        internal bool IsLoose { get { return Container == null && Room != null && Room.Objects.Contains(this); } }
+
         public InventoryItem()
         {
         }

@@ -44,7 +44,6 @@ namespace AdventureLib
         public override void Update(float secondsElapsed)
         {
             base.Update(secondsElapsed);
-            KeepInRoom();
             float direction = Math.Sign(ForceMove);
             ForceMove = 0;
             if (direction != 0)
@@ -75,6 +74,8 @@ namespace AdventureLib
             {
                 Stand();
             }
+            // After the next speed is worked out, so a shut passage (the upsell) halts it.
+            KeepInRoom();
         }
 
         /// <summary>

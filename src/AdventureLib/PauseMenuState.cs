@@ -9,9 +9,9 @@ namespace AdventureLib
     /// </summary>
     public class PauseMenuState : PopupGameState
     {
-        private static readonly string[] names = { "PauseContinue", "PauseHowToPlay", "PauseAbout", "PauseQuit" };
-        private readonly string gameStateName;
-        private readonly List<TextTouchButton> buttons = new List<TextTouchButton>();
+        private static string[] names = { "PauseContinue", "PauseHowToPlay", "PauseAbout", "PauseQuit" };
+        private string gameStateName;
+        private List<TextTouchButton> buttons = new List<TextTouchButton>();
         private int selected;
         private bool skipInput;
 

@@ -9,7 +9,7 @@ namespace AdventureLib
     /// </summary>
     public class Room
     {
-        private readonly string backdropName;
+        private string backdropName;
         private PixImage backdrop;
         private bool leftExit;
         private bool rightExit;

@@ -9,7 +9,7 @@ namespace AdventureLib
     /// </summary>
     public class Speaker : InteractableEntity
     {
-        private readonly PixText bubble = new PixText() { Depth = 0.02f };
+        private PixText bubble = new PixText() { Depth = 0.02f };
         private float speechSeconds;
         private Action onSpeechComplete;
 

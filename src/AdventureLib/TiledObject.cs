@@ -9,9 +9,9 @@ namespace AdventureLib
     /// </summary>
     public class TiledObject : RoomObject
     {
-        private readonly PixImage start;
-        private readonly PixImage end;
-        private readonly int numSegments;
+        private PixImage start;
+        private PixImage end;
+        private int numSegments;
 
         public override float Width
         {

@@ -82,7 +82,7 @@ namespace AloneXmas
                 DriftDelta = PixGame.PixelScale * 2
             });
 
-            UIElements.Add(new GameTouchArea() { HorizontalAlignment = EHorizontalAlignment.Stretch, VerticalAlignment = EVerticalAlignment.Stretch });
+            UIElements.Add(new GameTouchArea());
             this.introSequence = new IntroSequence();
             this.endingSequence = new EndingSequence();
         }

@@ -21,6 +21,12 @@ namespace AloneXmas
             backgroundImage = PixelEngine.PixGame.Instance.GetImage("WindowBackgroundSky");
         }
 
+        public override void OpenWindow()
+        {
+            base.OpenWindow();
+            Animation.PlaySequence("Open");
+        }
+
         public override void Draw()
         {
             // The sky uses the same frame index as the window so the two stay in step.

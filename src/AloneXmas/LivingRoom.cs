@@ -90,10 +90,8 @@ namespace AloneXmas
 			Kitten bottom = new Kitten();
 			bottom.X = EndTable.BoundingBox.Right - (PixGame.PixelScale * 3);
 			bottom.Activate();
-			// Here the frame is randomised before the sequence is set, the reverse of the first
-			// kitten.
-			bottom.Animation.RandomizeFrame();
 			bottom.Animation.PlaySequence("DanceLeft");
+			bottom.Animation.RandomizeFrame();
 			AddObject(bottom, FloorMid - (4 * PixGame.PixelScale));
 			bottom.FloorLevel = FloorMid - (4 * PixGame.PixelScale);
 

@@ -22,10 +22,24 @@ namespace AloneXmas.Tests
             d.StandAt(kitchen.Sink);
             Assert.True(RunUntil(d, 20f, () => brother.Room == kitchen && SaysOverHim(d, brother)));
 
-            // A tickle sends him wandering.
+            // A tickle sends him wandering: he carries a dropped item elsewhere in the room, not the ladder.
+            Ladder ladder = d.Find<Ladder>();
+            d.Player.Item = ladder.Pickup(d.Player, false);
+            d.Press(Keys.Down);
+            Wrench wrench = new Wrench();
+            d.Player.Item = wrench;
+            d.Press(Keys.Down);
+            d.Run(1f);
+            float ladderX = ladder.X, wrenchX = wrench.X;
             d.InteractWith(brother);
             Assert.True(d.Says("Hee hee!"));
             Assert.True(IsActive(brother, "Wander"));
+            Assert.True(RunUntil(d, 20f, () => !IsActive(brother, "Wander")));
+            Assert.NotEqual(wrenchX, wrench.X);
+            Assert.InRange(wrench.X, kitchen.StartX, kitchen.EndX - wrench.Width);
+            Assert.Equal(kitchen.FloorMid, wrench.Y + wrench.Height);
+            Assert.True(d.Scene.Contains(wrench));
+            Assert.Equal(ladderX, ladder.X);
 
             // His stocking from the dryer; he follows into the laundry room.
             ClothesDryer dryer = d.Find<ClothesDryer>();

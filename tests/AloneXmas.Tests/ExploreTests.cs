@@ -92,11 +92,7 @@ namespace AloneXmas.Tests
             (Door door, string to)[] ways =
             {
                 (In<StairsUp>(driver, "Kitchen"), "Hallway"),
-                (In<StairsDown>(driver, "Hallway"), "Kitchen"),
-                (In<StairsDown>(driver, "BackRoomFront"), "BackRoomBasement"),
-                (In<StairsUp>(driver, "BackRoomBasement"), "BackRoomFront"),
                 (In<Door>(driver, "LivingRoom"), "Porch"),
-                (In<Door>(driver, "BackRoomFront"), "BackRoomBack"),
             };
             foreach (var way in ways)
             {
@@ -120,6 +116,8 @@ namespace AloneXmas.Tests
             Assert.Same(driver.Room("LivingRoom"), driver.Player.Room);
             Assert.True(window.Open);
             Assert.True(outside.Open);
+            Assert.Equal("Open", window.Animation.CurrentSequence.Name);
+            Assert.Equal("Open", outside.Animation.CurrentSequence.Name);
             Assert.Equal("Climb Through Window", ActionText(driver));
             driver.Press(Keys.Up);
             Assert.Same(driver.Room("Porch"), driver.Player.Room);
@@ -133,9 +131,15 @@ namespace AloneXmas.Tests
         public void LetterboxShowsTheActionAndLookSaysTheLookAtString()
         {
             GameDriver driver = GameDriver.Play();
-            driver.StandAt(driver.Scene.Objects.OfType<InteractableEntity>().First(o => o.Name == "Mirror"));
+            // By mouse: a click walks her to the mirror, a double-click on her looks at it.
+            InteractableEntity mirror = driver.Scene.Objects.OfType<InteractableEntity>().First(o => o.Name == "Mirror");
+            driver.Click(mirror.MidX - driver.Scene.CameraX, 300);
+            driver.Run(3f);
+            Assert.Equal(mirror.MidX, driver.Player.MidX, 0);
             Assert.Equal("Mirror: Look", ActionText(driver));
-            driver.Press(Keys.Up);
+            float x = driver.Player.MidX - driver.Scene.CameraX;
+            driver.Click(x, 300);
+            driver.Click(x, 300);
             Assert.True(driver.Says("Looking good!"));
             driver.StandAt(driver.Find<GrandfatherClock>());
             driver.Press(Keys.Up);

@@ -72,6 +72,19 @@ namespace AloneXmas.Tests
             Step();
         }
 
+        /// <summary>
+        /// A left click at a screen point through the mouse state: pressed one update, released the next.
+        /// </summary>
+        public void Click(float x, float y)
+        {
+            foreach (ButtonState button in new[] { ButtonState.Pressed, ButtonState.Released })
+            {
+                PixGame.InputManager.SetState(new KeyboardState(), new MouseState((int)x, (int)y, 0, button,
+                    ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
+                Game.Update(Frame);
+            }
+        }
+
         public T Find<T>() where T : PixObject
         {
             return Scene.Objects.OfType<T>().First();

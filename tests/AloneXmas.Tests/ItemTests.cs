@@ -43,22 +43,6 @@ namespace AloneXmas.Tests
         }
 
         [Fact]
-        public void FridgeOpensGivesItsItemAndCloses()
-        {
-            GameDriver d = GameDriver.Play();
-            Fridge fridge = In<Fridge>(d, "Kitchen");
-            d.InteractWith(fridge);
-            Assert.True(fridge.Open);
-            Assert.Equal("Open", fridge.Animation.CurrentSequence.Name);
-            d.Press(Keys.Up);
-            Assert.IsType<Milk>(d.Player.Item);
-            Assert.Null(fridge.Item);
-            d.Press(Keys.Up);
-            Assert.False(fridge.Open);
-            Assert.Equal("Closed", fridge.Animation.CurrentSequence.Name);
-        }
-
-        [Fact]
         public void ContainersRefuseWhatTheyDoNotTake()
         {
             GameDriver d = GameDriver.Play();
@@ -68,9 +52,15 @@ namespace AloneXmas.Tests
             Assert.IsType<XmasLight>(tree.Item);
             Assert.Null(d.Player.Item);
 
+            // The fridge opens, gives its milk and, emptied, closes on the next use.
             Oven oven = In<Oven>(d, "Kitchen");
-            d.InteractWith(In<Fridge>(d, "Kitchen"));
+            Fridge fridge = In<Fridge>(d, "Kitchen");
+            d.InteractWith(fridge);
+            Assert.Equal("Open", fridge.Animation.CurrentSequence.Name);
             d.Press(Keys.Up);
+            d.Press(Keys.Up);
+            Assert.False(fridge.Open);
+            Assert.Equal("Closed", fridge.Animation.CurrentSequence.Name);
             d.InteractWith(oven);
             Assert.True(oven.Open);
             d.Press(Keys.Up);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -99,28 +100,41 @@ namespace AloneXmas.Tests
             foreach (bool paid in new[] { false, true })
             {
                 GameDriver driver = GameDriver.Play(paid);
-                string upsell = paid ? "" : "Uh oh - you can't go in there";
+                // Each door: where she ends up, the upsell (trial only), and one OK closes it for good.
+                Action<string, string, Action> check = (open, shut, close) =>
+                {
+                    Assert.Same(driver.Room(paid ? open : shut), driver.Player.Room);
+                    Assert.Equal(paid ? "" : "Uh oh - you can't go in there", PopupText(driver));
+                    if (!paid)
+                    {
+                        close();
+                        driver.Run(0.5f);
+                        Assert.False(driver.State.PopupShowing);
+                        Assert.Same(driver.Room(shut), driver.Player.Room);
+                    }
+                };
                 Door brotherDoor = driver.Scene.Objects.OfType<Door>().First(d => d.GetType() == typeof(Door) && d.Room == driver.Room("Hallway"));
-                // Brother's room: a door in the hallway.
+                // Brother's room: a door in the hallway; Space (also Interact) closes the upsell.
                 driver.StandAt(brotherDoor);
                 driver.Press(Keys.Up);
-                Assert.Same(driver.Room(paid ? "BedroomBrother" : "Hallway"), driver.Player.Room);
-                Assert.Equal(upsell, PopupText(driver));
-                driver.Press(Keys.Enter);
-                // Parents' room: the hallway's right side door.
+                check("BedroomBrother", "Hallway", () => driver.Press(Keys.Space));
+                // Parents' room: the hallway's right side door; a click on OK closes it.
                 driver.StandAt(brotherDoor);
                 driver.Hold(Keys.Right, 3f);
-                Assert.Same(driver.Room(paid ? "BedroomParents" : "Hallway"), driver.Player.Room);
-                Assert.Equal(upsell, PopupText(driver));
-                driver.Press(Keys.Enter);
-                // Garage: the porch's left side door.
+                check("BedroomParents", "Hallway", () => ClickOk(driver));
+                // Garage: the porch's left side door; Enter closes it.
                 driver.StandAt(driver.Find<OutsideWindow>());
                 driver.Hold(Keys.Left, 4f);
-                Assert.Same(driver.Room(paid ? "Garage" : "Porch"), driver.Player.Room);
-                Assert.Equal(upsell, PopupText(driver));
-                driver.Press(Keys.Enter);
-                Assert.False(driver.State.PopupShowing);
+                check("Garage", "Porch", () => driver.Press(Keys.Enter));
             }
+        }
+
+        // Clicks the first button of the popup the game shows, by the mouse.
+        private static void ClickOk(GameDriver driver)
+        {
+            var popups = (IReadOnlyList<UIElement>)typeof(PopupGameState).GetProperty("Popups", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(driver.State);
+            UIElement ok = ((HorizontalStack)((VerticalStack)((UIElementWrapper)popups[0]).Child).Children[1]).Children[0];
+            driver.Click(ok.ContentLayout.Offset.X + ok.ContentLayout.Width / 2, ok.ContentLayout.Offset.Y + ok.ContentLayout.Height / 2);
         }
     }
 }
