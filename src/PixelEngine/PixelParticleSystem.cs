@@ -8,14 +8,12 @@ namespace PixelEngine
     /// </summary>
     public class PixelParticleSystem
     {
-        private readonly int pixelScale;
-        private readonly int maxParticles;
-        private readonly Dictionary<string, PixParticleType> types = new Dictionary<string, PixParticleType>();
-        private readonly List<PixParticle> particles = new List<PixParticle>();
+        private int pixelScale;
+        private int maxParticles;
+        private Dictionary<string, PixParticleType> types = new Dictionary<string, PixParticleType>();
+        private List<PixParticle> particles = new List<PixParticle>();
         private bool singleDepth;
         private PixScene scene;
-
-        public IReadOnlyList<PixParticle> Particles { get { return particles; } }
 
         public PixelParticleSystem(int pixelScale, int maxParticles)
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using AdventureLib;
 using Microsoft.Xna.Framework.Input;
@@ -31,7 +32,7 @@ namespace AloneXmas.Tests
             d.Press(Keys.Down);
             Assert.Null(d.Player.Item);
             Assert.True(RunUntil(d, 3f, () => !d.Scene.Contains(snowball)));
-            Assert.NotEmpty(AdventureGameState.Instance.PixelParticleSystem.Particles);
+            Assert.NotEmpty(GameDriver.Field<List<PixParticle>>(AdventureGameState.Instance.PixelParticleSystem, "particles"));
 
             // Thrown at him, he complains.
             d.Run(2f);
@@ -93,7 +94,7 @@ namespace AloneXmas.Tests
             Assert.True(RunUntil(d, 3f, () => d.Says("What's that sound?")));
             Peabody peabody = Peabody.Instance;
             Assert.True(d.Scene.Contains(peabody));
-            Assert.NotNull(GameDriver.Sound(peabody, "xmasCarol"));
+            Assert.NotNull(GameDriver.Field<PixSoundInstance>(peabody, "xmasCarol"));
             Refuses(d, bed, "Not with that\nhorrible Xmas\ncaroling going on!");
 
             // Five snowballs drive him and his dog off; the carol stops.
@@ -109,7 +110,7 @@ namespace AloneXmas.Tests
             }
             Assert.True(d.Says("I warned you!!"));
             Assert.True(d.Awarded("Neighbor"));
-            Assert.Null(GameDriver.Sound(peabody, "xmasCarol"));
+            Assert.Null(GameDriver.Field<PixSoundInstance>(peabody, "xmasCarol"));
             MrPickles dog = peabody.Dog;
             Assert.True(RunUntil(d, 60f, () => !d.Scene.Contains(peabody)));
             Assert.True(dog.X < peabody.Room.StartX);
@@ -122,7 +123,7 @@ namespace AloneXmas.Tests
             Assert.Same(living, d.State.CurrentRoom);
             Assert.True(RunUntil(d, 15f, () => d.Scene.Objects.OfType<ScrollingCredits>().Any()));
             Assert.Contains(d.Scene.Objects, o => o is ScreenFade);
-            Assert.NotNull(GameDriver.Sound(d.Scene.Objects.OfType<EndingSequence>().Single(), "bellSound"));
+            Assert.NotNull(GameDriver.Field<PixSoundInstance>(d.Scene.Objects.OfType<EndingSequence>().Single(), "bellSound"));
             Assert.True(d.State.InCredits);
             // The credits take their time to scroll by.
             d.Run(10f);

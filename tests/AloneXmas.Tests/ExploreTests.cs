@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using AdventureLib;
 using Microsoft.Xna.Framework.Input;
@@ -42,12 +43,13 @@ namespace AloneXmas.Tests
             // Snow falls over the view and clouds drift.
             Cloud cloud = driver.Find<Cloud>();
             float cloudX = cloud.X;
-            float[] snow = driver.State.SnowParticleSystem.Particles.Select(p => p.Y).ToArray();
+            List<PixParticle> snowflakes = GameDriver.Field<List<PixParticle>>(driver.State.SnowParticleSystem, "particles");
+            float[] snow = snowflakes.Select(p => p.Y).ToArray();
             driver.Run(0.5f);
             Assert.True(cloud.X > cloudX);
             Assert.Equal(100, snow.Length);
-            Assert.NotEqual(snow, driver.State.SnowParticleSystem.Particles.Select(p => p.Y).ToArray());
-            Assert.All(driver.State.SnowParticleSystem.Particles, p => Assert.InRange(p.Y, driver.Scene.CameraY - PixGame.PixelScale, driver.Scene.CameraY + driver.Game.ScreenHeight));
+            Assert.NotEqual(snow, snowflakes.Select(p => p.Y).ToArray());
+            Assert.All(snowflakes, p => Assert.InRange(p.Y, driver.Scene.CameraY - PixGame.PixelScale, driver.Scene.CameraY + driver.Game.ScreenHeight));
             // The bedroom has no left exit.
             driver.Hold(Keys.Left, 5f);
             Assert.Same(bedroom, driver.Player.Room);

@@ -143,11 +143,11 @@ namespace AloneXmas.Tests
         }
 
         /// <summary>
-        /// The sound a game object keeps in a private field while it plays (null once stopped).
+        /// What an object keeps in a private field: a sound while it plays (null once stopped), particles.
         /// </summary>
-        public static PixSoundInstance Sound(object owner, string field)
+        public static T Field<T>(object owner, string field)
         {
-            return (PixSoundInstance)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         public bool Awarded(string id)

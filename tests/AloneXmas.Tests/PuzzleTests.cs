@@ -84,13 +84,13 @@ namespace AloneXmas.Tests
         {
             GameDriver d = GameDriver.Play();
             Santa santa = Santa.Instance;
-            Assert.NotNull(GameDriver.Sound(santa, "sleighBells"));
+            Assert.NotNull(GameDriver.Field<PixSoundInstance>(santa, "sleighBells"));
             d.InteractWith(In<Snowman>(d, "BackRoomBack"));
             Assert.IsType<Branch>(d.Player.Item);
             d.InteractWith(santa);
             Assert.True(santa.Collapsed);
             Assert.Equal("Collapse", santa.Animation.CurrentSequence.Name);
-            Assert.Null(GameDriver.Sound(santa, "sleighBells"));
+            Assert.Null(GameDriver.Field<PixSoundInstance>(santa, "sleighBells"));
             Assert.Null(d.Player.Item);
             Assert.True(d.Says("Take that!"));
         }
@@ -213,11 +213,11 @@ namespace AloneXmas.Tests
             d.InteractWith(sink);
             Assert.True(sink.On);
             Assert.Equal("On", sink.Animation.CurrentSequence.Name);
-            Assert.NotNull(GameDriver.Sound(sink, "faucetSound"));
+            Assert.NotNull(GameDriver.Field<PixSoundInstance>(sink, "faucetSound"));
             d.Press(Keys.Up);
             Assert.False(sink.On);
             Assert.Equal("Off", sink.Animation.CurrentSequence.Name);
-            Assert.Null(GameDriver.Sound(sink, "faucetSound"));
+            Assert.Null(GameDriver.Field<PixSoundInstance>(sink, "faucetSound"));
         }
 
         [Fact]
