@@ -19,7 +19,6 @@ namespace AdventureLib
         private ScreenFade fade = new ScreenFade(PixColor.Black, 0.001f);
         private Room roomToStart;
         private bool sayRoomText;
-        private bool popupWasShowing;
 
         protected UIElement inputButtonDock;
         protected UIElement menuButton;
@@ -70,9 +69,7 @@ namespace AdventureLib
             base.Update(secondsElapsed);
             fade.Update(secondsElapsed);
             // The key or click that closed a popup must not also act in the game (Space is Interact).
-            bool popupClosed = popupWasShowing;
-            popupWasShowing = PopupShowing;
-            if (PixGame.Instance.IsPaused || PopupShowing || popupClosed)
+            if (PixGame.Instance.IsPaused || PopupShowing || PopupJustClosed)
             {
                 return;
             }
@@ -85,7 +82,6 @@ namespace AdventureLib
                 }
             }
             Scene.Update(secondsElapsed);
-            popupWasShowing = PopupShowing;
             PixelParticleSystem.Update(secondsElapsed);
             foreach (Room room in rooms.Values)
             {

@@ -60,8 +60,8 @@ namespace AdventureLib
         {
             base.Update(secondsElapsed);
             // The key that opened the menu or closed a popup must not also pick a menu entry.
-            bool blocked = PopupShowing || skipInput;
-            skipInput = PopupShowing;
+            bool blocked = PopupShowing || PopupJustClosed || skipInput;
+            skipInput = false;
             PixInputManager input = PixGame.InputManager;
             if (blocked)
             {

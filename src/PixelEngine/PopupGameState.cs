@@ -8,6 +8,7 @@ namespace PixelEngine
     public class PopupGameState : PixGameState
     {
         private List<UIElement> popups = new List<UIElement>();
+        private bool popupClosed;
 
         public bool PopupShowing
         {
@@ -17,6 +18,18 @@ namespace PixelEngine
         internal IReadOnlyList<UIElement> Popups
         {
             get { return popups; }
+        }
+
+        /// <summary>
+        /// True for the update after a popup closed: the key or click that closed it must not also act.
+        /// </summary>
+        protected bool PopupJustClosed { get; private set; }
+
+        public override void Update(float secondsElapsed)
+        {
+            base.Update(secondsElapsed);
+            PopupJustClosed = popupClosed;
+            popupClosed = false;
         }
 
         public void ShowPopup(string text, DialogInput[] inputs)
@@ -48,6 +61,7 @@ namespace PixelEngine
         internal void ClosePopup(UIElement element)
         {
             popups.Remove(element);
+            popupClosed = true;
             PixGame.Instance.UserInterface.NeedLayoutUpdate = true;
         }
     }
