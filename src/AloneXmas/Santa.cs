@@ -110,8 +110,12 @@ namespace AloneXmas
 				AdventureGameState.Instance.Player.Item = null;
 
 				Animation.PlaySequence("Collapse");
-				sleighBells.Stop();
-				sleighBells = null;
+				// A later Branch finds the bells already stopped and cleared.
+				if (sleighBells != null)
+				{
+					sleighBells.Stop();
+					sleighBells = null;
+				}
 
 				PixGame.Instance.PlaySound("SantaCollapse");
 

@@ -40,7 +40,7 @@ namespace AloneXmas
                 }
                 else
                 {
-                    entity.X = MidX - entity.Width;
+                    entity.X = BoundingBox.Left - entity.Width;
                 }
 
                 entity.Room = AdventureGameState.Instance.GetContainingRoom(entity);

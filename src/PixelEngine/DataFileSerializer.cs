@@ -14,9 +14,10 @@ namespace PixelEngine
     {
         public void Serialize(Object obj, String filename)
         {
-            BinaryWriter bw = new BinaryWriter(File.Create(filename));
-            this.Serialize(obj, bw);
-            bw.Close();
+            using (BinaryWriter bw = new BinaryWriter(File.Create(filename)))
+            {
+                this.Serialize(obj, bw);
+            }
         }
 
         public void Serialize(Object obj, BinaryWriter bw)
