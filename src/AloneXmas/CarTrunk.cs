@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using AdventureLib;
+using PixelEngine;
 
 namespace AloneXmas
 {
@@ -12,12 +13,12 @@ namespace AloneXmas
         public CarTrunk()
             : base()
         {
-            Animation = new PixelEngine.PixAnimation(PixelEngine.PixGame.Instance.GetImage("CarTrunk"), 7 * PixelEngine.PixGame.PixelScale, 8 * PixelEngine.PixGame.PixelScale);
+            Animation = new PixAnimation(PixGame.Instance.GetImage("CarTrunk"), 7 * PixGame.PixelScale, 8 * PixGame.PixelScale);
             Animation.AddSequence("Closed", new int[] { 0 }, 0, false);
             Animation.AddSequence("Open", new int[] { 1 }, 0, false);
 
-            ItemXOffset = PixelEngine.PixGame.PixelScale * 1;
-            ItemYOffset = PixelEngine.PixGame.PixelScale * 10;
+            ItemXOffset = PixGame.PixelScale * 1;
+            ItemYOffset = PixGame.PixelScale * 10;
             // The depth offset draws the contents at a depth different from the trunk.
             ItemDepthOffset = 0.05f;
 

@@ -69,7 +69,7 @@ namespace AloneXmas
                 DX = 0,
                 DY = 0,
                 VelocityRand = 20 * PixGame.PixelScale,
-                Gravity = 90 * PixelEngine.PixGame.PixelScale,
+                Gravity = 90 * PixGame.PixelScale,
                 Fade = true
             };
             // Snowball.Explode emits this type by name, and it sets BaseY on this shared instance
@@ -111,7 +111,7 @@ namespace AloneXmas
                     this.menuButton.Visible = false;
                 }
 
-                PixelEngine.PixGame.Instance.AddObject(this.introSequence);
+                PixGame.Instance.AddObject(this.introSequence);
             }
             else
             {
@@ -142,12 +142,12 @@ namespace AloneXmas
             for (int i = 0; i < numSnowFlakes; i++)
             {
                 SnowParticleSystem.Emit("Snow",
-                    Scene.CameraX + PixelEngine.PixGame.Random.Next(PixelEngine.PixGame.Instance.ScreenWidth),
-                    Scene.CameraY + PixelEngine.PixGame.Random.Next(PixelEngine.PixGame.Instance.ScreenHeight), 0, PixColor.White);
+                    Scene.CameraX + PixGame.Random.Next(PixGame.Instance.ScreenWidth),
+                    Scene.CameraY + PixGame.Random.Next(PixGame.Instance.ScreenHeight), 0, PixColor.White);
             }
 
             AddZone(new Zone() { Name = "HouseFront" });
-            SetZoneGroundLevel("HouseFront", PixelEngine.PixGame.PixelScale * 48);
+            SetZoneGroundLevel("HouseFront", PixGame.PixelScale * 48);
             var frontStreet = new FrontStreet();
             AddRoom("FrontStreet", frontStreet);
             AddRoom("LeftStreet", new Room("HouseFront", -Room.RoomWidth * 3, 0, "LeftStreet"));
@@ -241,12 +241,12 @@ namespace AloneXmas
                 cloud.X = cloudPos;
                 cloud.MinX = cloudStart;
                 cloud.MaxX = cloudEnd;
-                cloud.Y = (-15 + PixelEngine.PixGame.Random.Next(20)) * PixGame.PixelScale;
+                cloud.Y = (-15 + PixGame.Random.Next(20)) * PixGame.PixelScale;
                 // Random.Next() with no argument is used here as a fraction, so DX runs from 2 to
                 // 2 + 2.5 * PixelScale.
-                cloud.DX = 2 + PixelEngine.PixGame.Random.Next() * 2.5f * PixGame.PixelScale;
+                cloud.DX = 2 + PixGame.Random.Next() * 2.5f * PixGame.PixelScale;
                 Scene.AddObject(cloud);
-                cloudPos += Room.RoomWidth * (0.5f + PixelEngine.PixGame.Random.Next() * 0.5f);
+                cloudPos += Room.RoomWidth * (0.5f + PixGame.Random.Next() * 0.5f);
             }
 
             SetRoom(GetRoom("FrontYard"));
@@ -279,7 +279,7 @@ namespace AloneXmas
             SetRoom(Player.Room);
             Player.X = CurrentRoom.StartX + PixGame.PixelScale * 85;
             Player.Y = CurrentRoom.FloorMid - Player.Height;
-            PixelEngine.PixGame.Instance.UserInterface.NeedLayoutUpdate = true;
+            PixGame.Instance.UserInterface.NeedLayoutUpdate = true;
             CameraFocusEntity = Player;
             FreeCameraY = true;
             AdventureGameState.Instance.FixCameraToGround = false;
@@ -302,7 +302,7 @@ namespace AloneXmas
 
         public void StopGame()
         {
-            PixelEngine.PixGame.InputManager.ClearPressed();
+            PixGame.InputManager.ClearPressed();
         }
 
         /// <summary>
@@ -326,12 +326,12 @@ namespace AloneXmas
             Scene.AddObject(endingSequence);
         }
 
-        public bool ShowDownstairsUpsell(PixelEngine.PixEntity entity)
+        public bool ShowDownstairsUpsell(PixEntity entity)
         {
             return ShowUpsell(entity, "Uh oh - you can't go downstairs");
         }
 
-        public bool ShowUpsell(PixelEngine.PixEntity entity)
+        public bool ShowUpsell(PixEntity entity)
         {
             return ShowUpsell(entity, "Uh oh - you can't go in there");
         }
@@ -349,7 +349,7 @@ namespace AloneXmas
                 {
                     Text = "Close",
                     ButtonName = "ContinueOrBack",
-                    Action = PixelEngine.PixGame.Instance.ResumeGame,
+                    Action = PixGame.Instance.ResumeGame,
                     CloseOnInput = true
                 },
                 new DialogInput()

@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using AdventureLib;
+using PixelEngine;
 
 namespace AloneXmas
 {
@@ -12,8 +13,8 @@ namespace AloneXmas
         public IngredientItem(string ingredient, int width, int height)
             : base()
         {
-            var image = PixelEngine.PixGame.Instance.GetImage(ingredient);
-            Animation = new PixelEngine.PixAnimation(image, width * PixelEngine.PixGame.PixelScale, height * PixelEngine.PixGame.PixelScale);
+            var image = PixGame.Instance.GetImage(ingredient);
+            Animation = new PixAnimation(image, width * PixGame.PixelScale, height * PixGame.PixelScale);
 
             Animation.AddSequence("Unused", new int[] {0}, 0, false);
             Animation.AddSequence("Used", new int[] {1}, 0, false);

@@ -10,15 +10,15 @@ namespace AloneXmas
     /// </summary>
     public class InsideWindow : Window
     {
-        private PixelEngine.PixImage backgroundImage;
+        private PixImage backgroundImage;
 
         public InsideWindow()
             : base()
         {
-            Animation = new PixelEngine.PixAnimation("Window");
+            Animation = new PixAnimation("Window");
             Animation.AddSequence("Closed", new int[] { 0 }, 0, false);
             Animation.AddSequence("Open", new int[] { 1 }, 0, false);
-            backgroundImage = PixelEngine.PixGame.Instance.GetImage("WindowBackgroundSky");
+            backgroundImage = PixGame.Instance.GetImage("WindowBackgroundSky");
         }
 
         public override void OpenWindow()
@@ -31,11 +31,11 @@ namespace AloneXmas
         {
             // The sky uses the same frame index as the window so the two stay in step.
             base.Draw();
-            Rectangle r = PixelEngine.PixAnimation.GetFrameRectangle(backgroundImage, backgroundImage.SpriteWidth, backgroundImage.SpriteHeight, Animation.CurrentSequence.Frames[Animation.CurrentFrame]);
+            Rectangle r = PixAnimation.GetFrameRectangle(backgroundImage, backgroundImage.SpriteWidth, backgroundImage.SpriteHeight, Animation.CurrentSequence.Frames[Animation.CurrentFrame]);
             graphicsContext.DrawImage(backgroundImage, X, Y,
                 Depth - 0.001f,
                 ref r,
-                PixelEngine.PixColor.White * 1.0f);
+                PixColor.White * 1.0f);
         }
     }
 }

@@ -1,4 +1,5 @@
 using AdventureLib;
+using PixelEngine;
 
 namespace AloneXmas
 {
@@ -36,13 +37,13 @@ namespace AloneXmas
         public Ladder()
             : base()
         {
-            Animation = new PixelEngine.PixAnimation(PixelEngine.PixGame.Instance.GetImage("Ladder"), 7 * PixelEngine.PixGame.PixelScale, 27 * PixelEngine.PixGame.PixelScale);
+            Animation = new PixAnimation(PixGame.Instance.GetImage("Ladder"), 7 * PixGame.PixelScale, 27 * PixGame.PixelScale);
             Animation.AddSequence("Collapsed", new int[] {0}, 0, false);
             Animation.AddSequence("Extended", new int[] {1}, 0, false);
             Name = "Ladder";
 
             bottomOffset = Height;
-            topOffset = PixelEngine.PixGame.PixelScale * 8;
+            topOffset = PixGame.PixelScale * 8;
 
             // This lowers the ladder's collision priority slightly, so it ranks below other
             // objects it overlaps.
@@ -63,7 +64,7 @@ namespace AloneXmas
             return AdventureGameState.Instance.Player.Y > this.Y;
         }
 
-        public override InventoryItem Pickup(PixelEngine.PixEntity entity, bool playSound)
+        public override InventoryItem Pickup(PixEntity entity, bool playSound)
         {
             Animation.PlaySequence("Collapsed");
             extended = false;
@@ -92,8 +93,8 @@ namespace AloneXmas
                     // pixels in, and only when the player is not holding a bowl.
                     if (Room is Kitchen &&
                         !(AdventureGameState.Instance.Player.Item is MixingBowl) &&
-                        px > Room.StartX + PixelEngine.PixGame.PixelScale * 48 &&
-                        px < Room.StartX + PixelEngine.PixGame.PixelScale * 88)
+                        px > Room.StartX + PixGame.PixelScale * 48 &&
+                        px < Room.StartX + PixGame.PixelScale * 88)
                     {
                         AdventureGameState.Instance.Player.SayText(
                             "There are ingredients\n" +
@@ -103,11 +104,11 @@ namespace AloneXmas
                     }
                 }
 
-                PixelEngine.PixGame.Instance.PlaySound("Ladder");
+                PixGame.Instance.PlaySound("Ladder");
             }
             else if (CanExtend)
             {
-                PixelEngine.PixGame.Instance.PlaySound("LadderExtend");
+                PixGame.Instance.PlaySound("LadderExtend");
                 Animation.PlaySequence("Extended");
                 extended = true;
             }

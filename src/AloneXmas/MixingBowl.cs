@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using AdventureLib;
+using PixelEngine;
 
 namespace AloneXmas
 {
@@ -60,7 +61,7 @@ namespace AloneXmas
                 } : (System.Action)null;
             AdventureGameState.Instance.Player.SayText(ingredientName + ", check!", 2, onComplete);
 
-            PixelEngine.PixGame.Instance.PlaySound("DefaultItem");
+            PixGame.Instance.PlaySound("DefaultItem");
 
             if (HaveAllIngredients)
             {

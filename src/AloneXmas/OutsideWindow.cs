@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using AdventureLib;
+using PixelEngine;
 
 namespace AloneXmas
 {
@@ -9,18 +10,18 @@ namespace AloneXmas
     /// </summary>
     public class OutsideWindow : Window
     {
-        private PixelEngine.PixImage backgroundImage;
+        private PixImage backgroundImage;
 
         public OutsideWindow()
             : base()
         {
-            var image = PixelEngine.PixGame.Instance.GetImage("Window");
+            var image = PixGame.Instance.GetImage("Window");
             // The sheet is split into two frames side by side: closed on the left, open on the
             // right.
-            Animation = new PixelEngine.PixAnimation(image, image.Width/2, image.Height);
+            Animation = new PixAnimation(image, image.Width/2, image.Height);
             Animation.AddSequence("Closed", new int[] { 0 }, 0, false);
             Animation.AddSequence("Open", new int[] { 1 }, 0, false);
-            backgroundImage = PixelEngine.PixGame.Instance.GetImage("WindowOutsideLight");
+            backgroundImage = PixGame.Instance.GetImage("WindowOutsideLight");
         }
 
         public override void OpenWindow()
@@ -32,13 +33,13 @@ namespace AloneXmas
         public override void Draw()
         {
             base.Draw();
-            Rectangle r = PixelEngine.PixAnimation.GetFrameRectangle(backgroundImage, backgroundImage.SpriteWidth, backgroundImage.SpriteHeight, Animation.CurrentSequence.Frames[Animation.CurrentFrame]);
+            Rectangle r = PixAnimation.GetFrameRectangle(backgroundImage, backgroundImage.SpriteWidth, backgroundImage.SpriteHeight, Animation.CurrentSequence.Frames[Animation.CurrentFrame]);
             // The depth offset of 0.001 draws the light behind the window frame. The frame index
             // matches the window state.
             graphicsContext.DrawImage(backgroundImage, X, Y,
                 Depth - 0.001f,
                 ref r,
-                PixelEngine.PixColor.White);
+                PixColor.White);
         }
     }
 }

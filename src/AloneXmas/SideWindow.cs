@@ -1,4 +1,5 @@
 using AdventureLib;
+using PixelEngine;
 
 namespace AloneXmas
 {
@@ -21,7 +22,7 @@ namespace AloneXmas
         public SideWindow()
             : base()
         {
-            Animation = new PixelEngine.PixAnimation(PixelEngine.PixGame.Instance.GetImage("SideWindow"), 13 * PixelEngine.PixGame.PixelScale, 20 * PixelEngine.PixGame.PixelScale);
+            Animation = new PixAnimation(PixGame.Instance.GetImage("SideWindow"), 13 * PixGame.PixelScale, 20 * PixGame.PixelScale);
             Animation.AddSequence("Closed", new int[] {0}, 0, false);
             Animation.AddSequence("Open", new int[] {1}, 0, false);
 
@@ -44,11 +45,11 @@ namespace AloneXmas
                 }
 
                 entity.Room = AdventureGameState.Instance.GetContainingRoom(entity);
-                PixelEngine.PixGame.Instance.PlaySound("Ladder", Volume);
+                PixGame.Instance.PlaySound("Ladder", Volume);
             }
             else
             {
-                PixelEngine.PixGame.Instance.PlaySound("Click", Volume);
+                PixGame.Instance.PlaySound("Click", Volume);
                 Animation.PlaySequence("Open");
                 Open = true;
             }

@@ -103,7 +103,7 @@ namespace AloneXmas
                 AdventureGameState.Instance.PixelParticleSystem.Emit("Snowball",
                     MidX, MidY,
                     DX * 0.2f, -PixGame.PixelScale * 30, 0.1f,
-                    new PixelEngine.PixColor(233, 233, 233));
+                    new PixColor(233, 233, 233));
             }
             // The snowball is gone after this. The callers do nothing with it afterwards.
             Room.RemoveObject(this);

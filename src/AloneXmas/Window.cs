@@ -1,4 +1,5 @@
 using AdventureLib;
+using PixelEngine;
 
 namespace AloneXmas
 {
@@ -42,7 +43,7 @@ namespace AloneXmas
 
             if (!Open)
             {
-                PixelEngine.PixGame.Instance.PlaySound("Click", Volume);
+                PixGame.Instance.PlaySound("Click", Volume);
                 OpenWindow();
                 (OtherDoor as Window).OpenWindow();
                 return true;
