@@ -70,13 +70,13 @@ namespace AloneXmas
 			AddObject(wreath);
 
 			// Cupboard sitting at end of room
-			Cupboard backWindow = new Cupboard();
-			backWindow.X = StartX + (PixGame.PixelScale * 85);
-			backWindow.Y = FloorMid - backWindow.Height;
-			AddObject(backWindow);
+			Cupboard cupboard = new Cupboard();
+			cupboard.X = StartX + (PixGame.PixelScale * 85);
+			cupboard.Y = FloorMid - cupboard.Height;
+			AddObject(cupboard);
 
 			// The cupboard starts holding the mixing bowl.
-			backWindow.AddItem(new MixingBowl(), true);
+			cupboard.AddItem(new MixingBowl(), true);
 		}
 	}
 }

@@ -37,9 +37,9 @@ namespace AloneXmas
 			AddObject(GarageDoor);
 
 			// Switch to open garage door
-			WallSwitch switchB = new WallSwitch();
-			switchB.ActionString = "Use Door Control";
-			switchB.SwitchAction = delegate()
+			WallSwitch doorSwitch = new WallSwitch();
+			doorSwitch.ActionString = "Use Door Control";
+			doorSwitch.SwitchAction = delegate()
 			{
 				PixGame.Instance.PlaySound("Click");
 				// Uses the GarageDoor property, so it toggles whatever door is assigned when
@@ -47,9 +47,9 @@ namespace AloneXmas
 				GarageDoor.Toggle();
 			};
 
-			switchB.X = StartX + (PixGame.PixelScale * 55);
-			switchB.Y = FloorBack - (10 * PixGame.PixelScale);
-			AddObject(switchB);
+			doorSwitch.X = StartX + (PixGame.PixelScale * 55);
+			doorSwitch.Y = FloorBack - (10 * PixGame.PixelScale);
+			AddObject(doorSwitch);
 
 			// Shelf of stuff
 			Shelves shelves = new Shelves();

@@ -11,15 +11,15 @@ namespace PixelEngine
         private Rectangle srcRect;
         private Rectangle destRect;
 
-        private PixColor _Color;
+        private PixColor color;
         public PixColor Color {
             get
             {
-                return _Color;
+                return color;
             }
             set
             {
-                _Color = value;
+                color = value;
             }
         }
 
