@@ -53,7 +53,6 @@ namespace AloneXmas
             DefaultImagePath = "Textures";
 
             RequireReadableImages = false;
-            DefaultImagePath = "Textures";
             DefaultSoundPath = "Audio";
             // The manifest must be loaded before any GetImage or GetFont call below, since those
             // look names up in it.

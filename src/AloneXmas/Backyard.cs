@@ -32,7 +32,7 @@ namespace AloneXmas
 		public override bool HasRightExit
 		{
 			// Looks up the garage by name; the cast fails if "Garage" is not a Garage.
-			get { return (((Garage)(AdventureGameState.Instance.GetRoom("Garage"))).GarageDoor.Open); }
+			get { return ((Garage)AdventureGameState.Instance.GetRoom("Garage")).GarageDoor.Open; }
 		}
 
 		public override bool HasObjectRight(float y)

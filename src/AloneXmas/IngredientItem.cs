@@ -13,8 +13,7 @@ namespace AloneXmas
         public IngredientItem(string ingredient, int width, int height)
             : base()
         {
-            var image = PixGame.Instance.GetImage(ingredient);
-            Animation = new PixAnimation(image, width * PixGame.PixelScale, height * PixGame.PixelScale);
+            Animation = new PixAnimation(PixGame.Instance.GetImage(ingredient), width * PixGame.PixelScale, height * PixGame.PixelScale);
 
             Animation.AddSequence("Unused", new int[] {0}, 0, false);
             Animation.AddSequence("Used", new int[] {1}, 0, false);

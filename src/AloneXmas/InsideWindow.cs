@@ -35,7 +35,7 @@ namespace AloneXmas
             graphicsContext.DrawImage(backgroundImage, X, Y,
                 Depth - 0.001f,
                 ref r,
-                PixColor.White * 1.0f);
+                PixColor.White);
         }
     }
 }

@@ -52,13 +52,13 @@ namespace AloneXmas
             ingredients[ingredientName] = true;
             // The completion line is chained as the onComplete callback, so it plays after the
             // "check" line instead of replacing it.
-            System.Action onComplete = HaveAllIngredients ? () =>
+            Action onComplete = HaveAllIngredients ? () =>
                 {
                     AdventureGameState.Instance.Player.SayText(
                         "That's all of\n" +
                         "the ingredients!",
                         2);
-                } : (System.Action)null;
+                } : null;
             AdventureGameState.Instance.Player.SayText(ingredientName + ", check!", 2, onComplete);
 
             PixGame.Instance.PlaySound("DefaultItem");

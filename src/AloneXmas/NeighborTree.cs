@@ -20,7 +20,7 @@ namespace AloneXmas
 
 			Name = "Mr. Peabody's Tree";
 			// The held item is offset by the tree's full height.
-			ItemYOffset = base.Height;
+			ItemYOffset = Height;
 			Open = true;
 		}
 
@@ -49,19 +49,19 @@ namespace AloneXmas
 
 		public override bool CanItemInteract(InventoryItem item)
 		{
-			return ((item as WireCutters) != null);
+			return item is WireCutters;
 		}
 
 		public override string GetItemInteractText(InventoryItem item)
 		{
-			if ((item as WireCutters) != null)
+			if (item is WireCutters)
 				return "Cut Power Cord";
 			return null;
 		}
 
 		public override bool ItemInteract(InventoryItem item)
 		{
-			if ((item as WireCutters) != null)
+			if (item is WireCutters)
 			{
 				// Permanent; there is no way to reconnect the cord.
 				cut = true;

@@ -89,19 +89,19 @@ namespace AloneXmas
 
 		public override bool CanItemInteract(InventoryItem item)
 		{
-			return ((item as Branch) != null);
+			return item is Branch;
 		}
 
 		public override string GetItemInteractText(InventoryItem item)
 		{
-			if ((item as Branch) != null)
+			if (item is Branch)
 				return "Poke Santa with Branch";
 			return null;
 		}
 
 		public override bool ItemInteract(InventoryItem item)
 		{
-			if ((item as Branch) != null)
+			if (item is Branch)
 			{
 				if (AppStore.AchievementInterface != null)
 					AppStore.AchievementInterface.AwardAchievement("SantaDeflated");

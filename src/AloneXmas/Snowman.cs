@@ -43,7 +43,7 @@ namespace AloneXmas
 
 		public override bool CanItemInteract(InventoryItem item)
 		{
-			return ((item is Branch));
+			return item is Branch;
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace AloneXmas
 
 		public override bool CanItemInteract(InventoryItem item)
 		{
-			return ((item is BrotherStocking));
+			return item is BrotherStocking;
 		}
 
 		public override string GetItemInteractText(InventoryItem item)

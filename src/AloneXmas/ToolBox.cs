@@ -27,7 +27,7 @@ namespace AloneXmas
 
 		public override bool CanItemInteract(InventoryItem item)
 		{
-			return (item is Wrench);
+			return item is Wrench;
 		}
 
 		public override string GetItemInteractText(InventoryItem item)

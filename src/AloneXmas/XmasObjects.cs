@@ -686,8 +686,7 @@ namespace AloneXmas
 	{
 		public Bed()
 		{
-			PixImage image = PixGame.Instance.GetImage("Bed");
-			Animation = new PixAnimation(image, PixGame.PixelScale * 22, PixGame.PixelScale * 14);
+			Animation = new PixAnimation(PixGame.Instance.GetImage("Bed"), PixGame.PixelScale * 22, PixGame.PixelScale * 14);
 			Animation.AddSequence("Default", new int[] { 0 }, 0, false);
 			Animation.AddSequence("GirlSleep", new int[] { 1, 2 }, 0.6f, false);
 			ActionString = "Go to Bed";
@@ -784,8 +783,7 @@ namespace AloneXmas
 	{
 		public BrotherBed()
 		{
-			PixImage image = PixGame.Instance.GetImage("BrotherBed");
-			Animation = new PixAnimation(image, PixGame.PixelScale * 19, PixGame.PixelScale * 13);
+			Animation = new PixAnimation(PixGame.Instance.GetImage("BrotherBed"), PixGame.PixelScale * 19, PixGame.PixelScale * 13);
 			Animation.AddSequence("Default", new int[] { 0 }, 0, false);
 			Animation.AddSequence("BrotherInBed", new int[] { 1, 2 }, 0.2f, false);
 		}
@@ -795,8 +793,7 @@ namespace AloneXmas
 	{
 		public BedParents()
 		{
-			PixImage image = PixGame.Instance.GetImage("BedParents");
-			Animation = new PixAnimation(image, PixGame.PixelScale * 22, PixGame.PixelScale * 14);
+			Animation = new PixAnimation(PixGame.Instance.GetImage("BedParents"), PixGame.PixelScale * 22, PixGame.PixelScale * 14);
 			Animation.AddSequence("Default", new int[] { 0 }, 0, false);
 			Animation.AddSequence("MomInBed", new int[] { 1 }, 0, false);
 		}

@@ -20,7 +20,7 @@ namespace PixelEngine
             else if(acceleration < 0) output = EaseOut(linearStep, type);
             else output = linearStep;
 
-            return PixUtil.Lerp(linearStep, output, (float)Math.Abs(acceleration));
+            return PixUtil.Lerp(linearStep, output, Math.Abs(acceleration));
         }
 
         public static float Ease(float linearStep, EasingFunction type, EasingType easeInOut)
