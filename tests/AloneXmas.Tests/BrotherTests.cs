@@ -73,7 +73,7 @@ namespace AloneXmas.Tests
             Assert.True(RunUntil(d, 10f, () => d.Says("Yay, another Present!")));
             Assert.False(brother.ReadyForBed);
 
-            // Milk and cookies (job 9 plays them) complete his list: now he goes to bed.
+            // Milk and cookies (CookiesAndMilkAreLeftForSanta plays them) complete his list: now he goes to bed.
             d.Player.Item = new Milk();
             d.InteractWith(living.EndTable);
             d.Player.Item = new Cookies();

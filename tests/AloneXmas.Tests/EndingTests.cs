@@ -53,13 +53,13 @@ namespace AloneXmas.Tests
             Sink sink = ((Kitchen)d.Room("Kitchen")).Sink;
             Refuses(d, bed, "That stupid noisy\nSanta");
 
-            // Santa (job 6): the branch from the snowman.
+            // Santa: the branch from the snowman.
             d.InteractWith(d.Find<Snowman>());
             d.InteractWith(Santa.Instance);
             Assert.True(Santa.Instance.Collapsed);
             Refuses(d, bed, "I need the tree lights");
 
-            // Tree (job 7 plays the light from Peabody's tree).
+            // Tree (NewLightInTheUnpluggedTreeMakesItTwinkle plays the light from Peabody's tree).
             d.InteractWith(living.XmasTree.WallSocket);
             d.InteractWith(living.XmasTree);
             Assert.Null(living.XmasTree.Item);
@@ -69,11 +69,11 @@ namespace AloneXmas.Tests
             Assert.True(living.XmasTree.Ready);
             Refuses(d, bed, "Brr...");
 
-            // Furnace (job 8 plays Dad's repair).
+            // Furnace (WrenchInTheToolboxBehindDadsBackFixesTheFurnace plays Dad's repair).
             Furnace.Instance.Running = true;
             Refuses(d, bed, "I need to get my\nlittle brother");
 
-            // Brother (job 10 plays his things).
+            // Brother (BrotherFollowsGetsHisThingsAndGoesToBed plays his things).
             d.Player.Item = new BrotherStocking();
             d.InteractWith(living.Stockings);
             d.Player.Item = new BrotherPresent();
